@@ -1,0 +1,20 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using DllGoogleMapViewerMan.Model;
+
+namespace DllGoogleMapViewerMan.EventArguments
+{
+    public class GMapModifyFavoriteCompletedEventArgs : EventArgs
+    {
+        public bool IsSuccess { get; private set; }
+
+        public GMapFavorite GMapFavorite { get; private set; }
+
+        public GMapModifyFavoriteCompletedEventArgs(GMapFavorite gmapFavorite, bool isSuccess = true)
+        {
+            this.GMapFavorite = gmapFavorite;
+            this.IsSuccess = isSuccess;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using DllGoogleMapViewerMan.Model;
+using System;
+
+namespace DllGoogleMapViewerMan.EventArguments
+{
+    public class GMapObjectModifiedEventArgs: EventArgs
+    {
+        public GMapObject ModifiedObject;
+
+
+
+        public GMapObjectModifiedEventArgs(GMapObject modifiedObject)
+        {
+            this.ModifiedObject = modifiedObject;
+        }
+    }
+}

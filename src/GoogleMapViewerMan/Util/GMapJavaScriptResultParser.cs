@@ -1,0 +1,10 @@
+using DllGoogleMapViewerMan.Common;
+
+namespace DllGoogleMapViewerMan.Util
+{
+    public enum PointType
+    {
+        Lat = 0,
+        Lon,
+    }
+}
