@@ -385,7 +385,7 @@ namespace DllGoogleMapViewerMan.Controls
         {
             if (m_lstpointControl.Count > 19)
             {
-                System.Windows.MessageBox.Show(Language.GetInstance().GetText("IDS_CMS_CANNOT_ADD_LINE"));
+                System.Windows.MessageBox.Show(CommonLib.Language.GetInstance().GetText("IDS_CMS_CANNOT_ADD_LINE"));
                 return false;
             }
 
@@ -427,7 +427,7 @@ namespace DllGoogleMapViewerMan.Controls
 
             if (selectedCount < 2)
             {
-                System.Windows.MessageBox.Show(Language.GetInstance().GetText("IDS_CMS_LINE_POINT_MINIMUM"));
+                System.Windows.MessageBox.Show(CommonLib.Language.GetInstance().GetText("IDS_CMS_LINE_POINT_MINIMUM"));
                   
                 return;
             }

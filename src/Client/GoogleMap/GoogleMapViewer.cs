@@ -1,15 +1,12 @@
 using CommonCustomControlLib;
 using CommonCustomControlLib.Class;
-using CommonCustomControlLib.CustomControls.Event;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
 using CommonMenuControlLib;
 using CommonMessageForms;
-using CommonModuleLib;
 using CommonMultiMonitor;
 using DllGoogleMapViewerMan.Common;
-using DllGoogleMapViewerMan.DataModel;
 using DllGoogleMapViewerMan.Properties;
 using System;
 using System.Collections.Generic;
@@ -73,7 +70,7 @@ namespace DllGoogleMapViewerMan
 
         int RequestEx(ref RequestObj ReqObj, MAN_TYPE nDestManType)
         {
-            IManager.IManInput Req = null;
+            CommonLib.IManager.IManInput Req = null;
 
             if (((Req = this.GetInput(nDestManType)) == null))
             {

@@ -7,7 +7,6 @@ using DllGoogleMapViewerMan.Util;
 using System.Windows.Threading;
 using CommonLib.Control;
 using CommonLib;
-using CommonLib.DataType;
 using CommonLib.Channels;
 
 namespace DllGoogleMapViewerMan.Controls

@@ -249,7 +249,7 @@ namespace DllGoogleMapViewerMan.Controls
                 return;
             if (gmapDistance.PointLatLngList != null && gmapDistance.PointLatLngList.Count == 20)
             {
-                MessageBox.Show(Language.GetInstance().GetText("IDS_CMS_DISTANCE_POINT_MAX"));
+                MessageBox.Show(CommonLib.Language.GetInstance().GetText("IDS_CMS_DISTANCE_POINT_MAX"));
                 return;
             }
             PointLatLng pointLatLng = this.gmapControl.FromLocalToLatLng((int)point.X, (int)point.Y);

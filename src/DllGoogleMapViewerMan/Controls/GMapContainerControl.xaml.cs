@@ -11,10 +11,8 @@ using DllGoogleMapViewerMan.EventArguments;
 using DllGoogleMapViewerMan.Model;
 
 using System;
-using DllGoogleMapViewerMan.ViewModel;
 using System.Windows.Media.Effects;
 
-using DllGoogleMapViewerMan.Common.CS;
 
 namespace DllGoogleMapViewerMan.Controls
 {
@@ -383,6 +381,22 @@ namespace DllGoogleMapViewerMan.Controls
             xCanvasHomePosition.Visibility = Visibility.Visible;
             RefreshHomeUI();
         }
+        public bool Load(string filePath)
+        {
+            return loadHandler.Load(filePath);
+        }
+        public bool Load_Notice()
+        {
+            return loadHandler.Load_Notice();
+        }
+        public bool Save(string filePath)
+        {
+            return saveHandler.Save(filePath);
+        }
+        public bool SaveEmpty(string filePath)
+        {
+            return saveHandler.SaveEmpty(filePath);
+        }
         public void GoHome()
         {
             bool bHome = loadHandler.GoHome();
@@ -531,6 +545,54 @@ namespace DllGoogleMapViewerMan.Controls
             } while (isExist);
 
             return floorName;
+        }
+
+        public string GetUniqueBuildingLayerName()
+        {
+            List<BuildingLayerControl> lstBuilding = BuildingLayerControlList;
+            int buildingNum = 0;
+            string buildingName;
+            bool isExist;
+            do
+            {
+                buildingNum++;
+                buildingName = "Building" + buildingNum;
+                isExist = false;
+                for (int i = 0; i < lstBuilding.Count; i++)
+                {
+                    if (lstBuilding[i].NameExt.ToUpper() == buildingName.ToUpper())
+                    {
+                        isExist = true;
+                        break;
+                    }
+                }
+            } while (isExist);
+
+            return buildingName;
+        }
+
+        public string GetUniqueLineName()
+        {
+            List<GMapObjectControl> lstControls = TotalGMapObjectControlList;
+            int lineNum = 0;
+            string lineName;
+            bool isExist;
+            do
+            {
+                lineNum++;
+                lineName = "Line" + lineNum;
+                isExist = false;
+                for (int i = 0; i < lstControls.Count; i++)
+                {
+                    if (lstControls[i] is PolygonControl && lstControls[i].NameExt.ToUpper() == lineName.ToUpper())
+                    {
+                        isExist = true;
+                        break;
+                    }
+                }
+            } while (isExist);
+
+            return lineName;
         }
         public List<string> GetCurrentBuildingFloorNameList()
         {
@@ -707,7 +769,7 @@ namespace DllGoogleMapViewerMan.Controls
             xGMapControllerControl.Release();
             xGMapFloorListControl.Release();
 
-            xGridMain.Children.Remove(xGMapControl);
+            xCanvasMap.Children.Remove(xGMapControl);
             xGMapControl.Dispose();
 
             CommonLanguage = null;

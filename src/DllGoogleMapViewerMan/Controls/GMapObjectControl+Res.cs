@@ -6,6 +6,7 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using DllGoogleMapViewerMan.Common;
 using DllGoogleMapViewerMan.EventArguments;
+using DllGoogleMapViewerMan.Model;
 
 namespace DllGoogleMapViewerMan.Controls
 {

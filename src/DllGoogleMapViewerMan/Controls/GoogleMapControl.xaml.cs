@@ -172,9 +172,9 @@ namespace DllGoogleMapViewerMan.Controls
 
             if (showMessage)
             {
-                CommonMessageForms.OneBtnForm msg = new CommonMessageForms.OneBtnForm(Language.GetInstance().GetText("IDS_CMS_WARNING"), CommonMessageForms.MSG_IMAGE_TYPE.MIT_WARNING, 0);
+                CommonMessageForms.OneBtnForm msg = new CommonMessageForms.OneBtnForm(CommonLib.Language.GetInstance().GetText("IDS_CMS_WARNING"), CommonMessageForms.MSG_IMAGE_TYPE.MIT_WARNING, 0);
                 msg.TopMost = true;
-                msg.MessageText = Language.GetInstance().GetText("IDS_CMS_MSG_CONFIRM_IE_VERSION") + "\n" + Language.GetInstance().GetText("IDS_CMS_MSG_GOOGLE_IE_VERSION");
+                msg.MessageText = CommonLib.Language.GetInstance().GetText("IDS_CMS_MSG_CONFIRM_IE_VERSION") + "\n" + CommonLib.Language.GetInstance().GetText("IDS_CMS_MSG_GOOGLE_IE_VERSION");
                 msg.ShowDialog();
                 msg.Dispose();
                 msg = null;
@@ -187,9 +187,9 @@ namespace DllGoogleMapViewerMan.Controls
             }
             else
             {
-                var msg = new CommonMessageForms.OneBtnForm(Language.GetInstance().GetText("IDS_CMS_WARNING"), CommonMessageForms.MSG_IMAGE_TYPE.MIT_WARNING, 0);
+                var msg = new CommonMessageForms.OneBtnForm(CommonLib.Language.GetInstance().GetText("IDS_CMS_WARNING"), CommonMessageForms.MSG_IMAGE_TYPE.MIT_WARNING, 0);
                 msg.TopMost = true;
-                msg.MessageText = "Internet Explorer" + "\n" + Language.GetInstance().GetText("IDS_CMS_MSG_CONFIRM_SETTING");
+                msg.MessageText = "Internet Explorer" + "\n" + CommonLib.Language.GetInstance().GetText("IDS_CMS_MSG_CONFIRM_SETTING");
                 msg.ShowDialog();
                 msg.Dispose();
                 msg = null;

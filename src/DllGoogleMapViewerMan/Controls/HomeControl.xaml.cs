@@ -30,8 +30,8 @@ namespace DllGoogleMapViewerMan.Controls
                 xContextMenu.Visibility = Visibility.Collapsed;
             }
 
-            xMenuItemModifyHome.Header = Language.GetInstance().GetText("IDS_CMS_MODIFY_HOME_POSITION");
-            xMenuItemRemoveHomePosition.Header = Language.GetInstance().GetText("IDS_CMS_DELETE_HOME_POSITION");
+            xMenuItemModifyHome.Header = CommonLib.Language.GetInstance().GetText("IDS_CMS_MODIFY_HOME_POSITION");
+            xMenuItemRemoveHomePosition.Header = CommonLib.Language.GetInstance().GetText("IDS_CMS_DELETE_HOME_POSITION");
         }
 
         private void xMenuItemModifyHome_Click(object sender, RoutedEventArgs e)

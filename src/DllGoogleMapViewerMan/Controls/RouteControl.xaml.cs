@@ -312,7 +312,7 @@ namespace DllGoogleMapViewerMan.Controls
         {
             if (routePointControlList.Count > 19)
             {
-                MessageBox.Show(Language.GetInstance().GetText("IDS_CMS_ROUTE_POINT_MAX"));
+                MessageBox.Show(CommonLib.Language.GetInstance().GetText("IDS_CMS_ROUTE_POINT_MAX"));
                 return false;
             }
 
@@ -531,7 +531,7 @@ namespace DllGoogleMapViewerMan.Controls
             }
             if (notRemovedCount < 2)
             {
-                MessageBox.Show(Language.GetInstance().GetText("IDS_CMS_ROUTE_POINT_MINIMUM"));
+                MessageBox.Show(CommonLib.Language.GetInstance().GetText("IDS_CMS_ROUTE_POINT_MINIMUM"));
                 return;
             }
             

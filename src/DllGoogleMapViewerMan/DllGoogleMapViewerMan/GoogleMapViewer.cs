@@ -13,8 +13,6 @@ using System.Windows.Input;
 using DllGoogleMapViewerMan.EventArguments;
 using DllGoogleMapViewerMan.Model;
 using DllGoogleMapViewerMan.Common;
-using Log;
-using CommonModuleLib;
 using CommonMenuControlLib;
 using DllGoogleMapViewerMan.Properties;
 using CommonLib.Channels;
@@ -581,7 +579,7 @@ namespace DllGoogleMapViewerMan
                         evtObj.m_lstData[j].GetType() == typeof(Sensor) ||
                         evtObj.m_lstData[j].GetType() == typeof(Relay))
                     {
-                        unitInfo = evtObj.m_lstData[j];
+                        unitInfo = (BaseUnit)evtObj.m_lstData[j];
 
                         TreeNode updateNode = Nodes[i];
                         if (updateNode != null && unitInfo != null)

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 
 using DllGoogleMapViewerMan.Common;
 using DllGoogleMapViewerMan.Controls;
-using DllGoogleMapViewerMan.Events;
 
 #endregion
 

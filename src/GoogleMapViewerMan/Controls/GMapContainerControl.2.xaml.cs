@@ -16,7 +16,6 @@ using System.Xml.Linq;
 using System.Windows.Forms.Integration;
 using System.Windows.Interactivity;
 
-using XScreenCtrl3;
 
 using DllGoogleMapViewerMan.Controls.LayerControls;
 using DllGoogleMapViewerMan.Model;
@@ -26,8 +25,6 @@ using CommonCustomControlLib;
 using CommonLib.Control;
 using XmlLib;
 using CommonLib;
-using CommonLib.Task;
-using CommonLib.Channels.Subscribe;
 using CommonLib.Channels;
 
 #endregion //GMapContainerControl의 using문
@@ -1018,7 +1015,7 @@ namespace DllGoogleMapViewerMan.Controls
             }
         }
 
-        public void SetRequestForXScreen(Dele_Request requestForXScreen)
+        public void SetRequestForXScreen(GMapFactory.Dele_Request requestForXScreen)
         {
             RequestForXScreen = requestForXScreen;
         }
@@ -1051,6 +1048,11 @@ namespace DllGoogleMapViewerMan.Controls
             }
 
             InnerOnResponse(ResObj);
+        }
+
+        public void NotifyResponse(RequestObj ResObj)
+        {
+            OnResponse(ResObj);
         }
 
         private void InnerOnResponse(RequestObj ResObj)

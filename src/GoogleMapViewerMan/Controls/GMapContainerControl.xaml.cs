@@ -13,10 +13,7 @@ using DllGoogleMapViewerMan.Common;
 using LogLib;
 using DllGoogleMapViewerMan.Controls.LayerControls;
 using System.Windows.Input;
-using CommonModuleLib.Util;
-using CommonModuleLib.Model;
 using DllGoogleMapViewerMan.Util;
-using DllGoogleMapViewerMan.Controls.Menuitem;
 using DllGoogleMapViewerMan.EventArguments;
 namespace DllGoogleMapViewerMan.Controls
 {
@@ -356,6 +353,12 @@ namespace DllGoogleMapViewerMan.Controls
             DoWork_SizeChanged();
         }
         #endregion // xGMapControl_eMapUpdated
+        #region DoWork_SizeChanged
+        private void DoWork_SizeChanged()
+        {
+            UpdateAllObjectsRect();
+        }
+        #endregion // DoWork_SizeChanged
         #region xGMapControl_eTileLoadCompleted
         void xGMapControl_eTileLoadCompleted(object sender, EventArgs e)
         {
@@ -388,6 +391,21 @@ namespace DllGoogleMapViewerMan.Controls
             xGMapControl.ChangeGoogleMapType(googleMapType);
         }
         #endregion // ChangeGoogleMapType
+
+        #region OnMoveEvent
+        public void OnMoveEvent(System.Drawing.Point p)
+        {
+            xGMapControl.Left = p.X;
+            xGMapControl.Top = p.Y;
+        }
+        #endregion // OnMoveEvent
+
+        #region SetWebBrowserWrapperViewWindowState
+        public void SetWebBrowserWrapperViewWindowState(WindowState state)
+        {
+            xGMapControl.googleMapWrapper.WindowState = state;
+        }
+        #endregion // SetWebBrowserWrapperViewWindowState
 
         private void GMapEnvironment_eGMapEnvironmentChanged(object sender, GMapEnvironmentChangedEventArgs e)
         {
@@ -652,7 +670,7 @@ namespace DllGoogleMapViewerMan.Controls
 
             bool bIsNewObject = false;
             string strName = gmapRegion.Name;
-            string strDisplayName = "";
+            string strDisplayName = strName;
             string strFilePath = GMapConstSet.GMapFavoriteRegionPath + strName + ".xml";
             if (string.IsNullOrWhiteSpace(strName))
             {
@@ -723,6 +741,26 @@ namespace DllGoogleMapViewerMan.Controls
                 return false;
             }
             return true;
+        }
+
+        private bool IsObjectAlreadyExistInCurrentLayer(string id)
+        {
+            BaseLayerControl layerControl = currentNormalLayerControl;
+            if (GMapEditMode == GMapEditMode.EditBuilding)
+            {
+                layerControl = currentFloorLayerControl;
+            }
+            if (layerControl == null) return false;
+
+            List<GMapObjectControl> lstControls = layerControl.GetAllChildGMapObjectControl();
+            for (int i = 0; i < lstControls.Count; i++)
+            {
+                if (lstControls[i].ID.ToUpper() == id.ToUpper())
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         #endregion // IsEnableCreateGMapObjectControl
@@ -809,6 +847,33 @@ namespace DllGoogleMapViewerMan.Controls
             LogManager.OutputDebugString(LogType.UI_BORDER, this, "Gmap GMapObjectControlCreated 종료 " + control.Name);
         }
         #endregion // GMapObjectControlCreated
+
+        #region AddGMapObject
+        public GMapObjectControl AddGMapObject(GMapObject gmapObject, Point center, Size size, GMapObjectType gmapObjectType)
+        {
+            if (!IsEnableCreateGMapObjectControl(gmapObject)) return null;
+            return AddGMapObjectControl(GMapFactory.CreateGMapObject(gmapObject, center, size, gmapObjectType));
+        }
+
+        public GMapObjectControl AddGMapObject(GMapObject gmapObject, Rect rect, GMapObjectType gmapObjectType)
+        {
+            if (!IsEnableCreateGMapObjectControl(gmapObject)) return null;
+            return AddGMapObjectControl(GMapFactory.CreateGMapObject(gmapObject, rect, gmapObjectType));
+        }
+
+        public GMapObjectControl AddGMapObject(GMapObject gmapObject, PointLatLng centerLatLng, PointLatLng boundLatLng, GMapObjectType gmapObjectType, bool isSelected = true)
+        {
+            if (!IsEnableCreateGMapObjectControl(gmapObject)) return null;
+            return AddGMapObjectControl(GMapFactory.CreateGMapObject(gmapObject, centerLatLng, boundLatLng, gmapObjectType, isSelected));
+        }
+
+        private GMapObjectControl AddGMapObjectControl(GMapObjectControl control)
+        {
+            if (control == null) return null;
+            GMapObjectControlCreated(control);
+            return control;
+        }
+        #endregion // AddGMapObject
 
         #region LoadFavoritePoint
         public void LoadFavoritePoint(string xmlData)

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using CommonLib;
 using CommonLib.Channels;
-using CommonLib.Messages;
 using DllGoogleMapViewerMan.Controls;
 using DllGoogleMapViewerMan.Model;
 

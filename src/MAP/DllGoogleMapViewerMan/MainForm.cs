@@ -11,13 +11,11 @@ using CommonCustomControlLib;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
-using CommonModuleLib;
 using CommonMultiMonitor;
 using CommonMessageForms;
 using DllGoogleMapViewerMan.Common;
 using DllGoogleMapViewerMan.EventArguments;
 using DllGoogleMapViewerMan.Model;
-using CommonCustomControlLib.CustomControls.Event;
 
 namespace DllGoogleMapViewerMan
 {
@@ -248,7 +246,7 @@ namespace DllGoogleMapViewerMan
 
             if (Cameraaction != null && Cameraaction.m_bInstantViewer == 1)
             {
-                cameralist.Add(EvtTable.m_lstAction[0].m_Uuid);
+                cameralist.Add(Cameraaction.m_Uuid);
                 if (GetKeepDeviceEventValue())
                 {
                     if (senUnit != null && senUnit.m_lstCameraGuid.Count > 0 && !cameralist.Contains(senUnit.m_lstCameraGuid[0]))
@@ -873,7 +871,7 @@ namespace DllGoogleMapViewerMan
                 }
                 m_findForm.Show();
 
-                m_findForm.FindNode -= NodeFindForm_FindNode_FavoriteALL;
+                m_findForm.FindNode -= NodeFindForm_FindNode_ALL;
                 m_findForm.CloseForm += m_findForm_CloseForm;
             }
         }

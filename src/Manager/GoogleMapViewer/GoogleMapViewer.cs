@@ -4,8 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using CommonLib;
 using CommonLib.Channels;
-using CommonLib.Event;
-using CommonLib.Message;
 using CommonCustomControlLib;
 using DllGoogleMapViewerMan.Common;
 using DllGoogleMapViewerMan.Model;
@@ -120,7 +118,7 @@ namespace DllGoogleMapViewerMan
         void Instance_eGMapFavoriteRemoved(object sender, GMapFavoriteRemovedEventArgs e)
         {
             for (int nIdx = 0; nIdx < e.RemovedFavoriteList.Count; nIdx++)
-                FavoriteDelete(e.RemovedFavoriteList[nIdx].ID, GOBJECT_TYPE.SPOT, e.RemovedFavoriteList[nIdx].Name);
+                FavoriteDelete(GetXmlLocation(e.RemovedFavoriteList[nIdx].ID, GOBJECT_TYPE.SPOT), GOBJECT_TYPE.SPOT, e.RemovedFavoriteList[nIdx].Name);
 
         }
 

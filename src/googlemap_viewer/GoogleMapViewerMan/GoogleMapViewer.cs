@@ -578,7 +578,7 @@ namespace DllGoogleMapViewerMan
             this.m_btnSelectMode.ToggleON = false;
             this.m_btnSelectMode.ToolTipText = "다중 선택";
             this.m_btnSelectMode.UseVisualStyleBackColor = true;
-            this.m_btnSelectMode.Click += new System.EventHandler(this.m_btnSelectMode_Click);
+            this.m_btnSelectMode.Click += new System.EventHandler(this.BtnSelectMode_Click);
             // 
             // m_btnFullScreen
             // 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using DllGoogleMapViewerMan.Controls;
 using System.Windows;
 using System.Xml.Linq;
-using DllGoogleMapViewerMan.Builders;
 using DllGoogleMapViewerMan.Common;
 using DllGoogleMapViewerMan.Model;
 using DllGoogleMapViewerMan.Model.Layers;
@@ -11,7 +10,6 @@ using DllGoogleMapViewerMan.Util;
 using CommonLib;
 using System.Collections.Generic;
 using CommonLib.Channels;
-using CommonLib.DBCtrl;
 using System.Windows.Input;
 using System.Windows.Media;
 
@@ -93,28 +91,28 @@ namespace DllGoogleMapViewerMan
                     Camera camera = unit as Camera;
 
                     GMapCamera gmapCamera = new GMapCamera(
-                        s_UUID: camera.Uuid.ToString(),
-                        s_Name: GMapCommonUtil.GetUnitTitle(camera),
-                        s_IP: camera.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE),
-                        n_Port: camera.NetInfo.GetPort(ADDRESS_TYPE.DEVICE),
-                        imgPath: "",
-                        cameraType: camera.ChannelSubType,
-                        p_IsPTZ: false,
-                        d_PanAngle: 0.0,
-                        d_TiltAngle: 0.0,
-                        d_ZoomAngle: 0.0,
-                        p_IsDrawAngle: true,
-                        p_IsZoomCamera: false,
-                        p_IsOnlyPTZ: true,
-                        p_IsExclusivePTZ: true,
-                        n_IconWidth: 36,
-                        n_IconHeight: 36,
-                        n_RadiusLarge: 150.0,
-                        d_DegreeLarge: -150.0,
-                        n_RadiusSmall: 20.0,
-                        d_DegreeSmall: 30.0,
-                        n_CircleIconWidth: 36,
-                        n_CircleIconHeight: 36
+                        camera.Uuid.ToString(),
+                        GMapCommonUtil.GetUnitTitle(camera),
+                        camera.NetInfo.GetAddress(ADDRESS_TYPE.DEVICE),
+                        camera.NetInfo.GetPort(ADDRESS_TYPE.DEVICE),
+                        "",
+                        camera.ChannelSubType,
+                        false,
+                        0.0,
+                        0.0,
+                        0.0,
+                        true,
+                        false,
+                        true,
+                        true,
+                        36,
+                        36,
+                        150.0,
+                        -150.0,
+                        20.0,
+                        30.0,
+                        36,
+                        36
                         );
 
                     gmapContainerControl = null;
@@ -126,11 +124,11 @@ namespace DllGoogleMapViewerMan
                 {
                     Sensor camera = unit as Sensor;
                     GMapAlarmIn gmapSensor = new GMapAlarmIn(
-                        s_UUID: camera.Uuid.ToString(),
-                        s_Name: GMapCommonUtil.GetUnitTitle(unit),
-                        p_GMapObjectType: GMapObjectType.Sensor,
-                        imgFilePath: "",
-                        channelSubType: camera.ChannelSubType
+                        camera.Uuid.ToString(),
+                        GMapCommonUtil.GetUnitTitle(unit),
+                        GMapObjectType.Sensor,
+                        "",
+                        camera.ChannelSubType
                         );
 
                     gmapContainerControl = null;
@@ -142,11 +140,11 @@ namespace DllGoogleMapViewerMan
                 {
                     Relay camera = unit as Relay;
                     GMapAlarmOut gmapRelay = new GMapAlarmOut(
-                         s_UUID: camera.Uuid.ToString(),
-                         s_Name: GMapCommonUtil.GetUnitTitle(unit),
-                         p_GMapObjectType: GMapObjectType.Alarm,
-                         imgFilePath: "",
-                         channelSubType: camera.ChannelSubType
+                         camera.Uuid.ToString(),
+                         GMapCommonUtil.GetUnitTitle(unit),
+                         GMapObjectType.Alarm,
+                         "",
+                         camera.ChannelSubType
                          );
 
                     gmapContainerControl = null;
@@ -225,7 +223,7 @@ namespace DllGoogleMapViewerMan
             // 라이센스가 있는지 확인함
             if (!LicenseHandler.CheckActivation(LICENSE_CAP.GOOGLEMAP))
             {
-                xTextBlockInfo.Text = Language.GetInstance().GetText("IDS_CMS_LICENSE_STATUS_FAIL");
+                xTextBlockInfo.Text = CommonLib.Language.GetInstance().GetText("IDS_CMS_LICENSE_STATUS_FAIL");
                 xTextBlockInfo.Visibility = Visibility.Visible;
                 return false;
             }
@@ -233,7 +231,7 @@ namespace DllGoogleMapViewerMan
             // 인터넷 연결 상태 확인
             if (Win32APIUtil.IsConnectedToInternet() == false)
             {
-                xTextBlockInfo.Text = Language.GetInstance().GetText("IDS_CMS_FAIL_CONNECTION_INTERNET");
+                xTextBlockInfo.Text = CommonLib.Language.GetInstance().GetText("IDS_CMS_FAIL_CONNECTION_INTERNET");
                 xTextBlockInfo.Visibility = Visibility.Visible;
                 return false;
             }

@@ -8,22 +8,15 @@ using System.Windows.Media;
 using System.Windows.Media.TextFormatting;
 using System.Windows.Shapes;
 using CommonLib;
-using CommonLib.Manager;
-using CommonLib.Model;
-using CommonLib.CommonFunc;
 using CabLib;
 using CommonMultiMonitor;
 using DllGoogleMapViewerMan.Common;
 using DllGoogleMapViewerMan.Controls.LayerControls;
-using DllGoogleMapViewerMan.DataAccess;
-using DllGoogleMapViewerMan.InnerClass;
 using DllGoogleMapViewerMan.Model;
 using DllGoogleMapViewerMan.Model.Layers;
 using Point = System.Windows.Point;
-using CommonCustomControlLib.Util;
 using Microsoft.Win32;
 using System.Drawing.Imaging;
-using CameraViewControl = ixmetor.vmax.custom.cameraview.CameraViewControl;
 using Polyline = System.Windows.Shapes.Polyline;
 using XmlLib;
 
@@ -547,6 +540,25 @@ namespace DllGoogleMapViewerMan.Controls
             return this.CreateNewGMapNormalLayer(id, name, isVisible, strDescription);
         }
 
+        private NormalLayerControl CreateNewGMapNormalLayer(string id, string name, bool isVisible, string strDescription)
+        {
+            if (string.IsNullOrWhiteSpace(id))
+            {
+                id = Guid.NewGuid().ToString();
+            }
+
+            GMapNormalLayer gmapNormalLayer = new GMapNormalLayer(id, name ?? string.Empty, strDescription, GMapObjectType.NormalLayer, "", isVisible);
+            NormalLayerControl normalLayerControl = new NormalLayerControl(this.xGMapControl, gmapNormalLayer);
+            normalLayerControl.Width = this.xCanvasControlsRoot.ActualWidth;
+            normalLayerControl.Height = this.xCanvasControlsRoot.ActualHeight;
+
+            this.xCanvasNormalLayerControls.Children.Add(normalLayerControl);
+
+            GMapMessenger.Instance.NotifyGMapNormalLayerAdded(gmapNormalLayer);
+
+            return normalLayerControl;
+        }
+
         public void RemoveNormalLayer(string id)
         {
             NormalLayerControl normalLayerControl = null;
@@ -834,7 +846,7 @@ namespace DllGoogleMapViewerMan.Controls
             {
                 if (normalLayerControlList[i].ID.ToUpper() == id.ToUpper())
                 {
-                    if (this.GMapEditMode != GMapEditMode.NormalLayerEditMode)
+                    if (this.GMapEditMode != GMapEditMode.EditNormal)
                     {
                         this.ChangeNormalLayerEditMode();
                     }
@@ -849,7 +861,7 @@ namespace DllGoogleMapViewerMan.Controls
                 {
                     if (gmapObjectControlList[j].ID.ToUpper() == id.ToUpper())
                     {
-                        if (this.GMapEditMode != GMapEditMode.NormalLayerEditMode)
+                        if (this.GMapEditMode != GMapEditMode.EditNormal)
                         {
                             this.ChangeNormalLayerEditMode();
                         }
@@ -1061,6 +1073,11 @@ namespace DllGoogleMapViewerMan.Controls
         private void xGMapControl_OnPositionChanged(PointLatLng point)
         {
             this.DoWork_PositionChanged();
+        }
+
+        private void DoWork_PositionChanged()
+        {
+            this.UpdateAllObjectsRect();
         }
         #endregion
     }

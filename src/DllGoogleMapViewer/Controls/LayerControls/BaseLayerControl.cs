@@ -9,7 +9,6 @@ using System.IO;
 using DllGoogleMapViewerMan.Common;
 using DllGoogleMapViewerMan.Model;
 using DllGoogleMapViewerMan.EventArguments;
-using DllGoogleMapViewerMan.Controls.TrackerControls;
 using DllGoogleMapViewerMan.Util;
 
 namespace DllGoogleMapViewerMan.Controls.LayerControls

@@ -1,4 +1,5 @@
 using DllGoogleMapViewerMan.Common;
+using DllGoogleMapViewerMan.Model;
 using DllGoogleMapViewerMan.Model.Layers;
 
 namespace DllGoogleMapViewerMan.Controls.LayerControls {

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using CommonLib;
 using CommonLib.Channels;
 using DllGoogleMapViewerMan.Common;
-using CommonLib.Message;
 using DllGoogleMapViewerMan.Controls.LayerControls;
 using DllGoogleMapViewerMan.Handler;
 using DllGoogleMapViewerMan.Model;
@@ -49,7 +48,7 @@ namespace DllGoogleMapViewerMan.Controls
 		private FloorLayerControl currentFloorLayerControl;
 
 		public GoogleMapControl xGMapControl = null;
-		public Dele_Request RequestForXScreen;
+		public GMapFactory.Dele_Request RequestForXScreen;
 
 		private bool isMouseDown;
 

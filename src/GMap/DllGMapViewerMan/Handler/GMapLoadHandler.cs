@@ -51,6 +51,8 @@ namespace DllGoogleMapViewerMan.Handler
 
                 this.GoHome();
 
+                GMapMessenger.Instance.NotifyGMapLoadCompleted(gmapContainerControl.NormalLayerControlList.ConvertAll(x => x.GetGMapNormalLayer_IncludeObjectsInfo()), gmapContainerControl.BuildingLayerControlList.ConvertAll(x => x.GetGMapBuildingLayer_IncludeFloorAndObjectsInfo()));
+
                 return bExecuted;
             }
 

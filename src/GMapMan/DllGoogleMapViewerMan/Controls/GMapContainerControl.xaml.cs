@@ -15,7 +15,6 @@ using DllGoogleMapViewerMan.Util;
 using DllGoogleMapViewerMan.Common;
 
 using CommonLib;
-using CommonLib.Msgs;
 using CommonLib.Channels;
 using XScreenCtrl;
 
@@ -550,6 +549,20 @@ namespace DllGoogleMapViewerMan.Controls
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// 현재 노말 레이어 정보
+        /// </summary>
+        /// <returns></returns>
+        private GMapNormalLayer GetParentNormalLayer()
+        {
+            if (this.currentNormalLayerControl == null)
+            {
+                return null;
+            }
+
+            return this.currentNormalLayerControl.GMapObject as GMapNormalLayer;
         }
         #endregion
 

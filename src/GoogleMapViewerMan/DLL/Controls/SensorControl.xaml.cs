@@ -40,7 +40,7 @@ namespace DllGoogleMapViewerMan.Controls
                         BitmapImage bitmapImage = new BitmapImage();
 
                         bitmapImage.BeginInit();
-                        if (this.IntercomStatus == INTERCOM_STATUS.NONE)
+                        if (this.IntercomStatus == INTERCOM_STATUS.NORMAL)
                         {
                             bitmapImage.UriSource = new Uri("/DllGoogleMapViewerMan;component/View/Images/intercom_idle_normal.png", UriKind.Relative);
                         }
@@ -85,7 +85,7 @@ namespace DllGoogleMapViewerMan.Controls
                         BitmapImage bitmapImage = new BitmapImage();
 
                         bitmapImage.BeginInit();
-                        if (this.IntercomStatus == INTERCOM_STATUS.NONE)
+                        if (this.IntercomStatus == INTERCOM_STATUS.NORMAL)
                         {
                             bitmapImage.UriSource = new Uri("/DllGoogleMapViewerMan;component/View/Images/intercom_idle_normal.png", UriKind.Relative);
                         }
@@ -129,7 +129,7 @@ namespace DllGoogleMapViewerMan.Controls
                         BitmapImage bitmapImage = new BitmapImage();
 
                         bitmapImage.BeginInit();
-                        if (this.IntercomStatus == INTERCOM_STATUS.NONE)
+                        if (this.IntercomStatus == INTERCOM_STATUS.NORMAL)
                         {
                             bitmapImage.UriSource = new Uri("/DllGoogleMapViewerMan;component/View/Images/intercom_idle_event.png", UriKind.Relative);
                         }

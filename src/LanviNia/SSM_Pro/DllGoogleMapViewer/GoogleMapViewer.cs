@@ -8,33 +8,25 @@ using System.Windows.Forms;
 
 using CommonCustomControlLib;
 using CommonCustomControlLib.Class;
-using CommonCustomControlLib.CustomControls.Event;
-using CommonCustomControlLib.CustomControls.Grid;
-using CommonCustomControlLib.CustomTreeView;
+using NodeInfo = CommonCustomControlLib.CustomTreeView.NodeInfo;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
 using CommonLib.IManager;
-using CommonLib.Net;
-using CommonLib.ObjectPtrStructure;
 
 using CommonMessageForms;
 
-using DllGoogleMapViewerMan.Base;
 using DllGoogleMapViewerMan.Common;
-using DllGoogleMapViewerMan.Common.Define;
 using DllGoogleMapViewerMan.EventArguments;
 using DllGoogleMapViewerMan.Model;
 using DllGoogleMapViewerMan.Model.Layers;
 using DllGoogleMapViewerMan.Properties;
 
 using CommonMenuControlLib;
-using CommonModuleLib;
 
 using LogLib;
 
 using XmlLib;
-using XmlLib.SysConfigXml;
 
 using XScreenCtrl;
 
@@ -44,14 +36,6 @@ namespace DllGoogleMapViewerMan
 {
     public partial class GoogleMapViewer : DockingCustomForm
     {
-        public enum GOBJECT_TYPE
-        {
-            SPOT,
-            ROUTE,
-            AREA,
-            GEOFENCE,
-            LAYER,
-        };
         private InsertLog m_LogManager;
 
         private CustomScrollTree CustomGISObjectTreeView;
@@ -150,6 +134,128 @@ namespace DllGoogleMapViewerMan
         private System.Windows.Forms.PictureBox pictureBox3;
         private CustomButtonEx m_btnSpotMode;
 
+        public GoogleMapViewer()
+        {
+            InitializeComponent();
+
+            m_DataCenter = DataCenter.GetInstance();
+            m_LogManager = new InsertLog(CommUtil.GetDBPath() + "\\Console\\GoogleMap\\GoogleMapEventLog.log");
+            m_modifyForm = new GoogleModifyForm(ModifyFormCallback);
+            m_FileManage = new GoogleMapFileManagemenet();
+            m_lstgMapLayer = new List<GMapNormalLayer>();
+            m_lstgBuildingLayer = new List<GMapBuildingLayer>();
+            m_lstScreen = new List<XScreen>();
+            m_frmMonitor = new FormMultipleMonitor[0];
+            m_lstSeqFile = new List<String>();
+            SelectMonitorForm = new MultiMonitorForm();
+
+            googleMapViewerWPF1 = new GoogleMapViewerWPF();
+            googleMapViewerWPF1.SetRequestForXScreen(GoogleMapRequest);
+            googleMapViewerWPF1.MouseDown += googleMapViewerWPF1_MouseDown;
+            googleMapViewerWPF1.MouseUp += googleMapViewerWPF1_MouseUp;
+            elementHost1.Child = googleMapViewerWPF1;
+
+            CustomGISObjectTreeView = new CustomScrollTree();
+            CustomGISObjectTreeView.Dock = DockStyle.Fill;
+            CustomGISObjectTreeView.treeView.BeforeCheck += CustomGISObjectTreeView_BeforeCheck;
+            CustomGISObjectTreeView.treeView.AfterCheck += CustomGISObjectTreeView_AfterCheck1;
+            CustomGISObjectTreeView.treeView.NodeMouseDoubleClick += CustomGISObjectTreeView_NodeMouseDoubleClick;
+            CustomGISObjectTreeView.treeView.KeyDown += CustomGISObjectTreeView_KeyDown;
+
+            CustomFavoriteTreeView = new CustomScrollTree();
+            CustomFavoriteTreeView.Dock = DockStyle.Fill;
+            CustomFavoriteTreeView.treeView.AfterCheck += CustomFavoriteTreeView_AfterCheck;
+            CustomFavoriteTreeView.treeView.NodeMouseDoubleClick += CustomFavoriteTreeView_NodeMouseDoublieClick;
+            CustomFavoriteTreeView.treeView.KeyDown += CustomFavoriteTreeView_KeyDown;
+
+            m_menuComponent = new MenuComponent(2);
+            m_menuComponent.Dock = DockStyle.Fill;
+            m_menuComponent.ctrlGroupPaneBarEx.groupPane[0].Controls.Add(CustomGISObjectTreeView);
+            m_menuComponent.ctrlGroupPaneBarEx.groupPane[1].Controls.Add(CustomFavoriteTreeView);
+            m_panelGroupPane.Controls.Add(m_menuComponent);
+
+            m_CnTxtSpot = new ContextMenuStrip();
+            m_CnTxtSpot.Items.Add("", null, FavoriteAdd);
+            m_CnTxtSpot.Items.Add("", null, FavoriteNameChange);
+            m_CnTxtSpot.Items.Add("", null, FavoritePointModify);
+            m_CnTxtSpot.Items.Add("", null, FavoritePointModifyFinished);
+            m_CnTxtSpot.Items.Add("", null, FavoritePointModifyCanceled);
+            m_CnTxtSpot.Items.Add("", null, FavoriteDelete);
+            m_CnTxtSpot.Opening += m_CnTxtMonitoring_Opening;
+
+            m_CnTxtRoute = new ContextMenuStrip();
+            m_CnTxtRoute.Items.Add("", null, RouteNameChange);
+            m_CnTxtRoute.Items.Add("", null, RouteModify);
+            m_CnTxtRoute.Items.Add("", null, RouteModifyFinished);
+            m_CnTxtRoute.Items.Add("", null, RouteModifyCancel);
+            m_CnTxtRoute.Items.Add("", null, RouteDelete);
+            m_CnTxtRoute.Opening += m_CnTxtRoute_Opening;
+
+            m_CnTxtArea = new ContextMenuStrip();
+            m_CnTxtArea.Items.Add("", null, AreaNameChange);
+            m_CnTxtArea.Items.Add("", null, AreaModifyChange);
+            m_CnTxtArea.Items.Add("", null, AreaModifyFinished);
+            m_CnTxtArea.Items.Add("", null, AreaModifyCanceled);
+            m_CnTxtArea.Items.Add("", null, RouteDelete);
+            m_CnTxtArea.Opening += m_CnTxtArea_Opening;
+
+            m_ContextMenu = new ContextMenuStrip();
+            m_ContextMenu.Items.Add("", null, ShowInstantPlayer);
+            m_ContextMenu.Items.Add("", null, ShowInstantViewer);
+            LiveEventListView.CellMouseClick += ShowContextMenu;
+
+            m_ThumbnailList = new CustomThumbnailList();
+            m_ThumbnailList.Dock = DockStyle.Fill;
+            m_ThumbnailList.ThumbnailDoubleClick += ThumbnailList_ThumbnailDoubleClick;
+            m_EventSplitContainer.Panel1.Controls.Add(m_ThumbnailList);
+
+            m_btnSequence.Click += BtnSequence_Click;
+            commonUpperViewMenu1.LogOut.Click += ViewMenu_ControlEvent;
+
+            GMapMessenger.Instance.eGMapLoadCompleted += googleMapViewerWPF1_eGMapLoadCompleted;
+            GMapMessenger.Instance.eCommandGMapShowCamera += googleMapViewerWPF1_eCommandGMapShowCamera;
+            GMapMessenger.Instance.eGMapObjectSelectionChanged += googleMapViewerWPF1_eGMapObjectSelectionChanged;
+            GMapMessenger.Instance.eGMapAddFavoriteCompleted += googleMapViewerWPF1_eGMapAddFavoriteCompleted;
+            GMapMessenger.Instance.eGMapModifyFavoriteCompleted += googleMapViewerWPF1_eGMapModifyFavoriteCompleted;
+            GMapMessenger.Instance.eGMapPointControlCommand += Instance_eGMapPointControlCommand;
+            GMapMessenger.Instance.eGMapRouteCompleted += Instance_eGMapRouteCompleted;
+            GMapMessenger.Instance.eGMapRouteControlCommand += Instance_eGMapRouteControlCommand;
+            GMapMessenger.Instance.eCommandRemoveGMapRoute += Instance_eCommandRemoveGMapRoute;
+            GMapMessenger.Instance.eCommandRemoveGMapRegion += Instance_eCommandRemoveGMapRegion;
+            GMapMessenger.Instance.eCommandModifyGMapRegion += Instance_eCommandModifyGMapRegion;
+            GMapMessenger.Instance.eCommandModifyFinishedGMapRegion += Instance_eCommandModifyFinishedGMapRegion;
+            GMapMessenger.Instance.eCommandModifyCanceledGMapRegion += Instance_eCommandModifyCanceledGMapRegion;
+            GMapMessenger.Instance.eCommandModifyConfirmGMapRegion += Instance_eCommandModifyConfirmGMapRegion;
+            GMapMessenger.Instance.eGMapFloorLayerChanged += Instance_eGMapFloorLayerChanged;
+            GMapMessenger.Instance.eGMapFavoriteRemoved += Instance_eGMapFavoriteRemoved;
+            GMapMessenger.Instance.eGMapEditModeChanged += Instance_eGMapEditModeChanged;
+            GMapMessenger.Instance.eCommandAlarmOutOn += Instance_eCommandAlarmOutOn;
+            GMapMessenger.Instance.eCommandAlarmOutOff += Instance_eCommandAlarmOutOff;
+            GMapMessenger.Instance.eCommandShowInstantPlayer += Instance_eCommandShowInstantPlayer;
+            GMapMessenger.Instance.eCommandShowInstantViewer += Instance_eCommandShowInstantViewer;
+            GMapMessenger.Instance.eNotifyGMapToggledGMapSelectMode += Instance_eToggledGMapSelectMode;
+            GMapMessenger.Instance.eNotifyGMapToggledGMapAddSpotMode += Instance_eNotifyGMapToggledGMapAddSpotMode;
+            GMapMessenger.Instance.eNotifyGMapToggledMeasureDistance += Instance_eToggledMeasureDistance;
+            GMapMessenger.Instance.eNotifyGMapToggledAlarmTracking += Instance_eToggledAlarmTracking;
+            GMapMessenger.Instance.eNotifyGMapEventClear += Instance_eEventClear;
+            GMapMessenger.Instance.eNotifyGMapRefreshMap += Instance_eRefreshMap;
+            GMapMessenger.Instance.eNotifyGMapScreenShot += Instance_eScreenShot;
+            GMapMessenger.Instance.eNotifyGMapCapture += Instance_eCapture;
+            GMapMessenger.Instance.eNotifyGMapPrint += Instance_eToggledPrint;
+            GMapMessenger.Instance.eNotifyGMapGoHome += Instance_eGoHome;
+
+            SetLanguage();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         protected override void WndProc(ref Message m)
         {
             switch (m.Msg)
@@ -237,6 +343,8 @@ namespace DllGoogleMapViewerMan
             {
                 Win32API.SetWindowText(this.Handle, "SSM [ Google Map ]");
             }            
+
+            googleMapViewerWPF1.LoadGMapContainer();
         }
 
         private void ViewMenu_ControlEvent(object sender, EventArgs e)

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using System.Windows.Media;
 // with extension classes
-using Utility.ModifyRegistry;
 using System.Threading;
 // with this project
 using DllGoogleMapViewerMan;
@@ -16,15 +15,10 @@ using CommonLib.Channels;
 using CommonLib.Control;
 using CommonMessageForms;
 using CommonCustomControlLib;
-using CommonCustomControlLib.CustomControls.Event;
-using Direct2DScreen.Renderer;
-using XScreenCtrl.Xpert.XML;
 using SystemInfo = CommonLib.Channels.SystemInfo;
 using CommonMenuControlLib;
 using DllGoogleMapViewerMan.Common;
 using DllGoogleMapViewerMan.Model;
-using CommonLib.Video;
-using CommonCustomControlLib.CustomControls.EventHook;
 
 namespace DllGoogleMapViewerMan
 {    
@@ -143,6 +137,41 @@ namespace DllGoogleMapViewerMan
             m_panelGoogleViewer.Focus();
             m_CaptureBitmap = null;
             
+        }
+
+        /// <summary>
+        /// 캡처 버튼을 눌렀을 때. 지도 화면을 이미지 파일로 저장한다.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void BtnCapture_Click(object sender, EventArgs e)
+        {
+            if (m_CaptureBitmap == null)
+            {
+                m_CaptureBitmap = GetScreenShot(m_panelGoogleViewer);
+            }
+
+            /// Check parameters
+            if (m_CaptureBitmap == null) return;
+
+            string strScreenSavePath = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+            if (CheckAvailable(strScreenSavePath))
+            {
+                string strFilePath = Path.Combine(strScreenSavePath, "GoogleMap_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".jpg");
+                m_CaptureBitmap.Save(strFilePath, System.Drawing.Imaging.ImageFormat.Jpeg);
+
+                m_OpenCaptureFolderForm = new TwoBtnForm(CommonLanguage.GetText("IDS_CMS_SCREEN_CAPTURE"), CommonMessageForms.MSG_IMAGE_TYPE.MSG_INFORMATION, CommonMessageForms.MSG_FORM_TYPE.MSG_YESNO, Screen.FromControl(this));
+                m_OpenCaptureFolderForm.MessageText = strFilePath;
+                if (m_OpenCaptureFolderForm.ShowDialog() == DialogResult.OK)
+                {
+                    System.Diagnostics.Process.Start(strScreenSavePath);
+                }
+                m_OpenCaptureFolderForm.Dispose();
+                m_OpenCaptureFolderForm = null;
+            }
+
+            m_panelGoogleViewer.Focus();
+            m_CaptureBitmap = null;
         }
 
         private void ThumbnailListBt_Click(object sender, EventArgs e)
@@ -447,6 +476,61 @@ namespace DllGoogleMapViewerMan
             }
 
             googleMapViewerWPF1.SetMenuItemIsChecked(1);
+        }
+
+        /// <summary>
+        /// 홈 버튼 클릭 시 발생
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void m_btnGoHome_Click(object sender, EventArgs e)
+        {
+            googleMapViewerWPF1.GoHome();
+        }
+
+        /// <summary>
+        /// 이벤트 초기화 클릭 시 발생
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void BtnEventClear_Click(object sender, EventArgs e)
+        {
+            googleMapViewerWPF1.UnregisterAllEvents();
+        }
+
+        /// <summary>
+        /// 영역 버튼 토글 클릭 시 발생
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void BtnAreaMode_Click(object sender, EventArgs e)
+        {
+            m_btnAreaMode.ButtonToggled = !m_btnAreaMode.ButtonToggled;
+            BtnToggleCancel(m_btnAreaMode, m_btnAreaMode.ButtonToggled);
+
+            if (m_btnAreaMode.ButtonToggled == true)
+            {
+                AddAreaForm AddAreaFrm = new AddAreaForm();
+                AddAreaFrm.StartPosition = FormStartPosition.Manual;
+                AddAreaFrm.Location = m_btnAreaMode.PointToScreen(new Point(0, m_btnAreaMode.Height));
+
+                if (AddAreaFrm.ShowDialog() == DialogResult.OK)
+                {
+                    GMapFavoriteRegion NewRegion = new GMapFavoriteRegion(Guid.NewGuid().ToString(), "", Convert.ToInt32(AddAreaFrm.PointText), null);
+                    googleMapViewerWPF1.AddRegion(NewRegion);
+                }
+                else
+                {
+                    m_btnAreaMode.ButtonToggled = false;
+                }
+                AddAreaFrm.Dispose();
+            }
+            else if (GMapMessenger.Instance.m_CurrentModifiedType == GMapMessenger.MODIFY_TYPE.AREA)
+            {
+                // 영역 수정중이면..
+                ModifiedSomethigDialogForm();
+                GMapMessenger.Instance.m_CurrentModifiedType = GMapMessenger.MODIFY_TYPE.NONE;
+            }
         }
 
         #region Seq Play Routine

@@ -1,0 +1,56 @@
+// Example host: does the console's part for the Google Map viewer module and no more.
+// It loads a few units into DataCenter, registers the module's input (IGoogleInput) and its own MAN_MAIN input,
+// creates GoogleMapViewer, calls StartService and Show, and answers (prints) the requests the module sends.
+using System;
+using System.Windows.Forms;
+using CommonLib;
+using CommonLib.Channels;
+using CommonLib.IManager;
+using DllGoogleMapViewerMan;
+
+namespace ExampleHost
+{
+    /// <summary>The console's own input (MAN_MAIN): every request of the module ends here.</summary>
+    class MainInput : IManInput
+    {
+        public MainInput() { m_nManType = MAN_TYPE.MAN_MAIN; }
+
+        public override int Request(ref RequestObj ReqObj)
+        {
+            Console.WriteLine("request {0}/{1} param={2} data=[{3}] from [{4}]", ReqObj.m_nCommand, ReqObj.m_nSubCommand, ReqObj.m_nParam,
+                string.Join(", ", ReqObj.m_lstData), string.Join(", ", ReqObj.m_stRequestor));
+            ReqObj.m_nResCode = RES_CODE.OK;
+            return 0;
+        }
+        public override int OnResponse(RequestObj ResObj) { return 0; }
+        public override int OnEvent(EventObj EvtObj) { return 0; }
+        public override int OnMedia(MediaObj MedObj) { return 0; }
+    }
+
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+
+            DataCenter dataCenter = DataCenter.GetInstance();
+            Site site = new Site { Uuid = Guid.NewGuid(), Name = "Site 1" };
+            dataCenter.AddUnit(site);
+            dataCenter.AddUnit(new Camera { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Camera 1" });
+            dataCenter.AddUnit(new Sensor { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Sensor 1" });
+            dataCenter.AddUnit(new Relay { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Relay 1" });
+
+            Console.WriteLine("units loaded: {0}", dataCenter.GetUnits().Count);
+            IManInput.Register(new MainInput());
+
+            GoogleMapViewer viewer = new GoogleMapViewer();
+            IManInput.Register(new IGoogleInput(viewer, MAN_TYPE.MAN_MAIN));
+
+            viewer.StartService();
+            viewer.Show(0, 16);
+            Application.Run(viewer);
+            viewer.StopService();
+        }
+    }
+}

@@ -1,0 +1,79 @@
+// Stand-in for the console library LogLib: the event-log manager (InsertLog) and the debug log (LogManager).
+// Written from the module's callers; not the console's own code.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using CommonLib;
+using CommonLib.Channels;
+using CommonLib.Control;
+
+namespace LogLib
+{
+    public enum LogType { UI_BORDER = 0 }
+    public enum SUB_LOG_TYPE { NONE = 0, MAIN_LOG_CONTROL, STABILITY }
+
+    public static class LogManager
+    {
+        /// <summary>Writes a debug line: its type (a LogType, LOG_TYPE or level), its source and text.</summary>
+        public static void OutputDebugString(object nType, object sender, string strMessage, SUB_LOG_TYPE nSubType = SUB_LOG_TYPE.NONE)
+        {
+            System.Diagnostics.Trace.WriteLine(string.Format("[{0}/{1}] {2}: {3}", nType, nSubType, sender == null ? "-" : sender.GetType().Name, strMessage));
+        }
+    }
+
+    /// <summary>Counts of events and confirmations per log type.</summary>
+    public class EventCount
+    {
+        public Dictionary<LOG_TYPE, int> m_Count = new Dictionary<LOG_TYPE, int>();
+        public Dictionary<LOG_TYPE, int> m_ConfirmCount = new Dictionary<LOG_TYPE, int>();
+        public Dictionary<LOG_TYPE, CHANNEL_TYPE> m_UnitType = new Dictionary<LOG_TYPE, CHANNEL_TYPE>();
+
+        public void UpdtaeConfirmCount(LOG_TYPE nType, CHANNEL_TYPE nUnitType)
+        {
+            m_ConfirmCount[nType] = (m_ConfirmCount.TryGetValue(nType, out int n) ? n : 0) + 1;
+            m_UnitType[nType] = nUnitType;
+        }
+    }
+
+    /// <summary>The event log of a viewer: keeps the records it is given; Close writes them to the given file.</summary>
+    public class InsertLog
+    {
+        readonly List<Log> m_lstLog = new List<Log>();
+        readonly string m_strFilePath;
+        public EventCount m_EvtCount = new EventCount();
+
+        public InsertLog(string strFilePath) { m_strFilePath = strFilePath; }
+
+        public List<Log> Logs { get { lock (m_lstLog) return m_lstLog.ToList(); } }
+
+        /// <summary>Keeps a record; bUpdate replaces the record of the same Uuid when there is one.</summary>
+        public void AddLog(Log log, bool bUpdate)
+        {
+            lock (m_lstLog)
+            {
+                int nIndex = bUpdate ? m_lstLog.FindIndex(l => l.Uuid == log.Uuid) : -1;
+                if (nIndex >= 0) m_lstLog[nIndex] = log; else m_lstLog.Add(log);
+            }
+        }
+        public void Clear() { lock (m_lstLog) m_lstLog.Clear(); }
+        public void Close()
+        {
+            if (string.IsNullOrEmpty(m_strFilePath)) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(m_strFilePath)));
+            File.AppendAllLines(m_strFilePath, Logs.Select(l => string.Join("\t", l.Uuid, l.m_nLogID, l.m_nType, l.m_nStatus, l.m_nDeviceTime, l.m_strUser, l.m_strDescription)));
+        }
+        /// <summary>Counts the records per type (the texts of the event-type tree).</summary>
+        public void SetEventTypeTreeText(List<Log> lstLog)
+        {
+            foreach (Log log in lstLog) m_EvtCount.m_Count[log.m_nType] = (m_EvtCount.m_Count.TryGetValue(log.m_nType, out int n) ? n : 0) + 1;
+        }
+        /// <summary>The recorder (device) of a channel: its parent unit in the DataCenter.</summary>
+        public Recorder Search_DeviceInfo(Guid uuid)
+        {
+            DataCenter dc = DataCenter.GetInstance();
+            return dc.GetChannel(dc.GetParentUuid(uuid)) as Recorder ?? dc.GetChannel(uuid) as Recorder;
+        }
+        public TimeZoneInfo2 GetDeviceTzi(Guid uuid) { return Search_DeviceInfo(uuid)?.m_TimeZone; }
+    }
+}

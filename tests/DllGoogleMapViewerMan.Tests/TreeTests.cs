@@ -1,0 +1,85 @@
+using System.Windows.Forms;
+using CommonCustomControlLib;
+using Xunit;
+
+namespace DllGoogleMapViewerMan.Tests
+{
+    public class TreeTests
+    {
+        // The GIS tree's check (CustomGISObjectTreeView_AfterCheck): a layer or building takes its children with it;
+        // a layer stays checked while any of its objects is, any other parent only while all its children are.
+        [Fact]
+        public void CheckingABuildingCarriesItsFloorsAndSetsTheParents()
+        {
+            TreeNode layer = Node("Layer 1", "_LAYER_", true);
+            TreeNode building = Node("Tower", "_BUILDING_", true);
+            TreeNode floor1 = Node("1F", "_FLOOR_", true);
+            TreeNode floor2 = Node("2F", "_FLOOR_", true);
+            TreeNode camera = Node("Gate camera", "", true);
+            building.Nodes.AddRange(new[] { floor1, floor2 });
+            layer.Nodes.AddRange(new[] { building, camera });
+
+            Uncheck(building);
+            Assert.False(floor1.Checked || floor2.Checked);
+            Assert.True(layer.Checked);                          // the camera is still shown
+
+            floor1.Checked = true;
+            GoogleMapCommonLib.ParentTreeNodeCheck(floor1, true);
+            Assert.False(building.Checked);                      // 2F is still off
+
+            floor2.Checked = true;
+            GoogleMapCommonLib.ParentTreeNodeCheck(floor2, true);
+            Assert.True(building.Checked);
+
+            camera.Checked = false;
+            GoogleMapCommonLib.ParentTreeNodeCheck(camera, false);
+            Assert.True(layer.Checked);                          // the building is shown
+
+            Uncheck(building);
+            Assert.False(floor1.Checked || floor2.Checked || layer.Checked);
+        }
+
+        private static void Uncheck(TreeNode node)
+        {
+            node.Checked = false;
+            GoogleMapCommonLib.ChildTreeNodeCheck(node, node.Checked);
+            GoogleMapCommonLib.ParentTreeNodeCheck(node, node.Checked);
+        }
+
+        // Ctrl+F in the favourite tree: the search goes down or up from the selected node across the groups,
+        // ignoring case and matching part of a name; when nothing matches the selection stays.
+        [Theory]
+        [InlineData("Gangnam Station", true, "park", true, "Central Park")]
+        [InlineData("Bus 7", false, "HALL", true, "City Hall")]
+        [InlineData("City Hall", true, "zzz", false, "City Hall")]
+        public void FindInTheFavouriteTree(string from, bool down, string text, bool found, string selected)
+        {
+            CustomScrollTree tree = new CustomScrollTree();
+            TreeNode spots = tree.treeView.Nodes.Add("Spot");
+            spots.Nodes.Add("Gangnam Station");
+            spots.Nodes.Add("City Hall");
+            tree.treeView.Nodes.Add("Area").Nodes.Add("Central Park");
+            tree.treeView.Nodes.Add("Route").Nodes.Add("Bus 7");
+            tree.treeView.SelectedNode = FindByText(tree.treeView.Nodes, from);
+
+            Assert.Equal(found, GoogleMapCommonLib.FindMatchingText(down, text, false, tree));
+            Assert.Equal(selected, tree.treeView.SelectedNode.Text);
+        }
+
+        private static TreeNode Node(string text, string name, bool isChecked)
+        {
+            return new TreeNode(text) { Name = name, Checked = isChecked };
+        }
+
+        private static TreeNode FindByText(TreeNodeCollection nodes, string text)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (node.Text == text) return node;
+                TreeNode inner = FindByText(node.Nodes, text);
+                if (inner != null) return inner;
+            }
+            return null;
+        }
+    }
+}
