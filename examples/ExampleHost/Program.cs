@@ -34,16 +34,27 @@ namespace ExampleHost
         {
             Application.EnableVisualStyles();
 
-            DataCenter dataCenter = DataCenter.GetInstance();
             Site site = new Site { Uuid = Guid.NewGuid(), Name = "Site 1" };
-            dataCenter.AddUnit(site);
-            dataCenter.AddUnit(new Camera { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Camera 1" });
-            dataCenter.AddUnit(new Sensor { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Sensor 1" });
-            dataCenter.AddUnit(new Relay { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Relay 1" });
+            BaseUnit[] units =
+            {
+                site,
+                new Camera { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Camera 1" },
+                new Sensor { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Sensor 1" },
+                new Relay { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Relay 1" },
+            };
+            foreach (BaseUnit unit in units)
+            {
+                DataCenter.GetInstance().AddUnit(unit);
+                Console.WriteLine("unit {0} {1} {2}", unit.ChannelType, unit.Name, unit.Uuid);
+            }
 
-            Console.WriteLine("units loaded: {0}", dataCenter.GetUnits().Count);
             IManInput.Register(new MainInput());
+            RunViewer();
+        }
 
+        // A method of its own, so that the units are loaded and printed before the viewer's type (WinForms + WPF) loads.
+        static void RunViewer()
+        {
             GoogleMapViewer viewer = new GoogleMapViewer();
             IManInput.Register(new IGoogleInput(viewer, MAN_TYPE.MAN_MAIN));
 

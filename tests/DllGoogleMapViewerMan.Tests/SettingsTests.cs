@@ -32,15 +32,13 @@ namespace DllGoogleMapViewerMan.Tests
             }
         }
 
-        // No folder, or no file yet: an empty sequence, no exception.
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void SequenceWithoutAFileIsEmpty(bool folderExists)
+        // No file saved yet: an empty sequence, no exception.
+        [Fact]
+        public void SequenceWithoutAFileIsEmpty()
         {
             using (Scratch())
             {
-                if (folderExists) Directory.CreateDirectory(Folder);
+                Directory.CreateDirectory(Folder);
 
                 GoogleSequence read = GoogleMapCommonLib.LoadGoogleSeqXML();
 

@@ -35,8 +35,9 @@ namespace DllGoogleMapViewerMan.Tests
             GoogleMapCommonLib.ParentTreeNodeCheck(camera, false);
             Assert.True(layer.Checked);                          // the building is shown
 
-            Uncheck(building);
-            Assert.False(floor1.Checked || floor2.Checked || layer.Checked);
+            floor1.Checked = false;
+            GoogleMapCommonLib.ParentTreeNodeCheck(floor1, false);
+            Assert.False(building.Checked || layer.Checked);     // nothing in the layer is shown any more
         }
 
         private static void Uncheck(TreeNode node)
