@@ -100,6 +100,10 @@ namespace DllGoogleMapViewerMan.Controls
             SystemInfo sysInfo = m_DataCenter.SysInfo;
             GMapLanguageType languageType = GMapConstSet.ConvLanguage(sysInfo.m_nLanguage);
             GMapConstSet.LanguageType = languageType;
+            if (xGMapControl != null)
+            {
+                xGMapControl.SetLanguage(languageType);
+            }
 
             xButtonMapProviderChangeSatellite.Content = CommonLanguage.GetText("IDS_CMS_CHANGE_SATELLITE");
             xButtonMapProviderChangeSatellite.ToolTip = CommonLanguage.GetText("IDS_CMS_CHANGE_SATELLITE");
@@ -219,7 +223,7 @@ namespace DllGoogleMapViewerMan.Controls
             }
             else
             {
-                this.ContextMenu.Visibility = Visibility.Collapsed;
+                xContextMenu.Visibility = Visibility.Collapsed;
             }
 
             xGridSetHome.MouseLeftButtonDown += xGridSetHome_MouseLeftButtonDown;

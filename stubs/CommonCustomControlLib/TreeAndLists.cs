@@ -41,10 +41,10 @@ namespace CommonCustomControlLib
         protected override void OnAfterSelect(TreeViewEventArgs e) { m_SelectedNode = e.Node; base.OnAfterSelect(e); }
     }
 
-    /// <summary>A CustomTreeView in a panel; nodes of type CheckedBoxNode or RadioBtnNode take a check (radio: one at a time).</summary>
+    /// <summary>A CustomTreeView with check boxes in a panel; nodes of type RadioBtnNode are checked one at a time.</summary>
     public class CustomScrollTree : UserControl
     {
-        public CustomTreeView treeView = new CustomTreeView { Dock = DockStyle.Fill, Name = "treeView" };
+        public CustomTreeView treeView = new CustomTreeView { Dock = DockStyle.Fill, Name = "treeView", CheckBoxes = true };
         public CustomTreeView.NODETYPE CheckedBoxNode, RadioBtnNode;
         public bool UseUnCheck;
         public new int SetStyle;
@@ -55,21 +55,19 @@ namespace CommonCustomControlLib
             treeView.BeforeCheck += (s, e) =>
             {
                 CustomTreeView.NodeInfo info = e.Node.Tag as CustomTreeView.NodeInfo;
-                CustomTreeView.NODETYPE type = info == null ? CustomTreeView.NODETYPE.NONE : info.NodeType;
-                if (type != CheckedBoxNode && type != RadioBtnNode) e.Cancel = true;
-                else if (e.Node.Checked && !UseUnCheck) e.Cancel = true;
+                if (e.Node.Checked && !UseUnCheck && info != null && RadioBtnNode != CustomTreeView.NODETYPE.NONE && info.NodeType == RadioBtnNode) e.Cancel = true;
             };
             treeView.AfterCheck += (s, e) =>
             {
                 CustomTreeView.NodeInfo info = e.Node.Tag as CustomTreeView.NodeInfo;
-                if (!e.Node.Checked || info == null || info.NodeType != RadioBtnNode) return;
+                if (!e.Node.Checked || info == null || RadioBtnNode == CustomTreeView.NODETYPE.NONE || info.NodeType != RadioBtnNode) return;
                 TreeNodeCollection siblings = e.Node.Parent == null ? treeView.Nodes : e.Node.Parent.Nodes;
                 foreach (TreeNode n in siblings) if (n != e.Node && n.Checked) n.Checked = false;
             };
         }
 
         public bool bUseHscroll { get { return treeView.Scrollable; } set { treeView.Scrollable = value; } }
-        public void ChangeTreeSize() { treeView.Size = ClientSize; treeView.CheckBoxes = CheckedBoxNode != CustomTreeView.NODETYPE.NONE || RadioBtnNode != CustomTreeView.NODETYPE.NONE; }
+        public void ChangeTreeSize() { treeView.Size = ClientSize; }
     }
 
     /// <summary>The live event list, a grid: one row per EventLogTagObj (the row's Tag).</summary>

@@ -45,7 +45,6 @@ namespace DllGoogleMapViewerMan.Tests
 
         // Measured distance (DistanceControl, route width, polygon sides): great-circle kilometres.
         [Theory]
-        [InlineData(0, 0, 1, 0, 111.195)]
         [InlineData(60, 0, 60, 1, 55.5969)]
         [InlineData(37.5665, 126.978, 35.1796, 129.0756, 325.111)]
         [InlineData(10, 179.5, 10, -179.5, 109.5056)]

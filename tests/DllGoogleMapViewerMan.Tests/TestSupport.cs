@@ -20,6 +20,7 @@ namespace DllGoogleMapViewerMan.Tests
 
         public ScratchFolder()
         {
+            Assert.False(Path.IsPathRooted(CommonLib.CommUtil.GetDBPath()), "the module's files would land outside the scratch folder");
             Directory.CreateDirectory(Root);
             Environment.CurrentDirectory = Root;
         }

@@ -23,6 +23,7 @@ namespace DllGoogleMapViewerMan
         public override int StopService()
         {
             this.StopMsgThread();
+            googleMapViewerWPF1.StopService();
 
             // 꺼질때 로그 파일에 다 저장하고 꺼야됨.
             if (null != m_LogManager)
@@ -118,9 +119,9 @@ namespace DllGoogleMapViewerMan
                         }
                         break;
                     }
-                case REQ_TYPE.REQ_EVENT_BROKER:
+                case REQ_TYPE.REQ_CDB:
                     {
-                        if (ResObj.m_nSubCommand == SUB_REQ_TYPE.REQ_UPDATE_CHANNEL)
+                        if (ResObj.m_nSubCommand == SUB_REQ_TYPE.REQ_GET_LOGACTION_LIST)
                         {
                             Res_EventAction(ResObj);
                         }
@@ -497,7 +498,7 @@ namespace DllGoogleMapViewerMan
                 if (IsEvtObjVisibleMap(eventLog.Uuid))
                 {
                     this.googleMapViewerWPF1.OnEvent(EvtObj);
-                    this.googleMapViewerWPF1.RegisterEvent(EvtObj);
+                    this.googleMapViewerWPF1.RegisterEvent(EvtObj, EvtObj.m_Uuid);
 
                     this.googleMapViewerWPF1.MoveTo(EvtObj.m_Uuid.ToString());
                 }
@@ -519,7 +520,7 @@ namespace DllGoogleMapViewerMan
                 if (IsEvtObjVisibleMap(eventLog.Uuid)) 
                 {
                     this.googleMapViewerWPF1.OnEvent(EvtObj);
-                    this.googleMapViewerWPF1.RegisterEvent(EvtObj);
+                    this.googleMapViewerWPF1.RegisterEvent(EvtObj, EvtObj.m_Uuid);
 
                     this.googleMapViewerWPF1.MoveTo(EvtObj.m_Uuid.ToString());
                 }
@@ -568,7 +569,7 @@ namespace DllGoogleMapViewerMan
 
                             Log cdevice_evt = new Log();
                             cdevice_evt.Uuid = chSen.m_lstCameraGuid[0];
-                            cdevice_evt.m_nType = ((Log)EvtObj.m_lstData[0]).m_nType;
+                            cdevice_evt.m_nType = eventLog.m_nType;
 
                             cdevice_evtObj.m_lstData.Add(cdevice_evt);
 
@@ -823,6 +824,7 @@ namespace DllGoogleMapViewerMan
             }
 
             m_bIsFullScreen = !m_bIsFullScreen;
+            googleMapViewerWPF1.FullScreenChanged(m_bIsFullScreen);
         }
 
         private void ExcuteMultiMonFullScreen()

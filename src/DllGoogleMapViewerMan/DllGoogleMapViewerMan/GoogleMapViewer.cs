@@ -317,13 +317,14 @@ namespace DllGoogleMapViewerMan
                                     {
                                         //빌딩(이름, BuildingControlId)
                                         InsertChildTreeNode(ref CustomGISObjectTreeView, lstGMapBuildingLayer[k].Name, lstGMapBuildingLayer[k].ID, lstGMapBuildingLayer[k].ParentID, i, "_BUILDING_", CustomTreeView.NODETYPE.BUILDING);
+                                        int nBuildingNode = CustomGISObjectTreeView.treeView.Nodes[i].Nodes.Count - 1;
 
                                         List<GMapFloorLayer> lstGMapFloorLayer = lstGMapBuildingLayer[k].GMapFloorList;
 
                                         for (int l = 0; l < lstGMapFloorLayer.Count; l++)
                                         {
                                             //층(층이름, BulidingControlId + floorlayerId)
-                                            InsertChildTreeNode_2Depth(ref CustomGISObjectTreeView, lstGMapFloorLayer[l].Name, lstGMapFloorLayer[l].ID, lstGMapFloorLayer[l].ParentID, i, j);
+                                            InsertChildTreeNode_2Depth(ref CustomGISObjectTreeView, lstGMapFloorLayer[l].Name, lstGMapFloorLayer[l].ID, lstGMapFloorLayer[l].ParentID, i, nBuildingNode);
 
                                             List<GMapObject> lstGMapFloorObject = lstGMapFloorLayer[l].GMapObjectList;
                                             for (int m = 0; m < lstGMapFloorObject.Count; m++)
@@ -331,15 +332,15 @@ namespace DllGoogleMapViewerMan
                                                 //장치(이름, ID)
                                                 if (lstGMapFloorObject[m].ObjectType == GMapObjectType.Camera)
                                                 {
-                                                    InsertChildCameraTreeNode_3Depth(ref CustomGISObjectTreeView, lstGMapFloorObject[m].Name, lstGMapFloorObject[m].ID, lstGMapFloorObject[m].ParentID, ((GMapCamera)lstGMapFloorObject[m]).CameraSubType, i, j, l);
+                                                    InsertChildCameraTreeNode_3Depth(ref CustomGISObjectTreeView, lstGMapFloorObject[m].Name, lstGMapFloorObject[m].ID, lstGMapFloorObject[m].ParentID, ((GMapCamera)lstGMapFloorObject[m]).CameraSubType, i, nBuildingNode, l);
                                                 }
                                                 else if (lstGMapFloorObject[m].ObjectType == GMapObjectType.Sensor)
                                                 {
-                                                    InsertChildSensorTreeNode_3Depth(ref CustomGISObjectTreeView, lstGMapFloorObject[m].Name, lstGMapFloorObject[m].ID, lstGMapFloorObject[m].ParentID, ((GMapAlarmIn)lstGMapFloorObject[m]).AlarmInSubType, i, j, l);
+                                                    InsertChildSensorTreeNode_3Depth(ref CustomGISObjectTreeView, lstGMapFloorObject[m].Name, lstGMapFloorObject[m].ID, lstGMapFloorObject[m].ParentID, ((GMapAlarmIn)lstGMapFloorObject[m]).AlarmInSubType, i, nBuildingNode, l);
                                                 }
                                                 else if(lstGMapFloorObject[m].ObjectType == GMapObjectType.Alarm)
                                                 {
-                                                    InsertChildRelayTreeNode_3Depth(ref CustomGISObjectTreeView, lstGMapFloorObject[m].Name, lstGMapFloorObject[m].ID, lstGMapFloorObject[m].ParentID, ((GMapAlarmOut)lstGMapFloorObject[m]).AlarmOutSubType, i, j, l);
+                                                    InsertChildRelayTreeNode_3Depth(ref CustomGISObjectTreeView, lstGMapFloorObject[m].Name, lstGMapFloorObject[m].ID, lstGMapFloorObject[m].ParentID, ((GMapAlarmOut)lstGMapFloorObject[m]).AlarmOutSubType, i, nBuildingNode, l);
                                                 }
                                             }
                                         }

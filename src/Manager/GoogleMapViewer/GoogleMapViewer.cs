@@ -207,7 +207,7 @@ namespace DllGoogleMapViewerMan
             googleMapViewerWPF1.LockPoint(true);
             string strPath = this.GetXmlLocation(m_strModifyPointID, GOBJECT_TYPE.SPOT);
             googleMapViewerWPF1.LoadFavoritePoint(GetInnerXML(strPath));
-            m_strCurrentModifiedArea = "";
+            m_strModifyPointID = "";
             DllGoogleMapViewerMan.Common.GMapMessenger.Instance.m_CurrentModifiedType = DllGoogleMapViewerMan.Common.GMapMessenger.MODIFY_TYPE.NONE;
         }
 
@@ -503,6 +503,11 @@ namespace DllGoogleMapViewerMan
             else if (type == GOBJECT_TYPE.ROUTE)
             {
                 googleMapViewerWPF1.ModifyRouteName(tempFav.ID, tempFav.Name);
+            }
+            else if (type == GOBJECT_TYPE.AREA)
+            {
+                googleMapViewerWPF1.ClearRegion(xmlDoc.InnerXml);
+                googleMapViewerWPF1.LoadArea(xmlDoc.InnerXml);
             }
         }
 

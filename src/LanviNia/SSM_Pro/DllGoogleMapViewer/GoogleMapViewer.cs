@@ -71,7 +71,7 @@ namespace DllGoogleMapViewerMan
         List<GetEventActionSensor> m_lstSensorUID = new List<GetEventActionSensor>();
         object m_objLockSensorUID = new object();
 
-        private bool m_bFavoriteEntrance;
+        private bool m_bFavoriteEntrance = true;
         private bool m_bFavoriteInit;
         private bool m_bEntrance;
         private bool m_bObjectInit;
@@ -245,6 +245,7 @@ namespace DllGoogleMapViewerMan
             GMapMessenger.Instance.eNotifyGMapGoHome += Instance_eGoHome;
 
             SetLanguage();
+            SetFederationConfiguration();
         }
 
         protected override void Dispose(bool disposing)

@@ -159,15 +159,6 @@ namespace DllGoogleMapViewerMan
             {
                 string strFilePath = Path.Combine(strScreenSavePath, "GoogleMap_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".jpg");
                 m_CaptureBitmap.Save(strFilePath, System.Drawing.Imaging.ImageFormat.Jpeg);
-
-                m_OpenCaptureFolderForm = new TwoBtnForm(CommonLanguage.GetText("IDS_CMS_SCREEN_CAPTURE"), CommonMessageForms.MSG_IMAGE_TYPE.MSG_INFORMATION, CommonMessageForms.MSG_FORM_TYPE.MSG_YESNO, Screen.FromControl(this));
-                m_OpenCaptureFolderForm.MessageText = strFilePath;
-                if (m_OpenCaptureFolderForm.ShowDialog() == DialogResult.OK)
-                {
-                    System.Diagnostics.Process.Start(strScreenSavePath);
-                }
-                m_OpenCaptureFolderForm.Dispose();
-                m_OpenCaptureFolderForm = null;
             }
 
             m_panelGoogleViewer.Focus();
