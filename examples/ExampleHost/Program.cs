@@ -1,7 +1,8 @@
 // Example host: does the console's part for the Google Map viewer module and no more.
-// It loads a few units into DataCenter, registers the module's input (IGoogleInput) and its own MAN_MAIN input,
+// It loads a language table, a few units and their site table into DataCenter, registers the module's input (IGoogleInput) and its own MAN_MAIN input,
 // creates GoogleMapViewer, calls StartService and Show, and answers (prints) the requests the module sends.
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using CommonLib;
 using CommonLib.Channels;
@@ -34,6 +35,8 @@ namespace ExampleHost
         {
             Application.EnableVisualStyles();
 
+            Language.GetInstance().Load(new Dictionary<string, string> { { "IDS_CMS_LAYER", "Layers" }, { "IDS_CMS_SPOT", "Spot" }, { "IDS_CMS_ROUTE", "Route" }, { "IDS_CMS_AREA", "Area" } });
+
             Site site = new Site { Uuid = Guid.NewGuid(), Name = "Site 1" };
             BaseUnit[] units =
             {
@@ -42,11 +45,19 @@ namespace ExampleHost
                 new Sensor { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Sensor 1" },
                 new Relay { Uuid = Guid.NewGuid(), ParentUuid = site.Uuid, Name = "Relay 1" },
             };
+            SiteTable siteTable = new SiteTable();
             foreach (BaseUnit unit in units)
             {
                 DataCenter.GetInstance().AddUnit(unit);
+                if (unit != site)
+                {
+                    // The site's channels, which the user may view.
+                    siteTable.List.Add(new SiteTable.ChannelNode { m_Uuid = unit.Uuid, m_nChannelType = unit.ChannelType });
+                    DataCenter.GetInstance().SetPermission(unit.Uuid, USER_CAP.PERMIT_CAP_VIEW);
+                }
                 Console.WriteLine("unit {0} {1} {2}", unit.ChannelType, unit.Name, unit.Uuid);
             }
+            DataCenter.GetInstance().SetSiteTable(site.Uuid, siteTable);
 
             IManInput.Register(new MainInput());
             RunViewer();

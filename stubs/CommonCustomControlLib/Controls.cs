@@ -9,14 +9,14 @@ using System.Windows.Forms;
 namespace CommonCustomControlLib
 {
     // The style enums live in the classes of the console's older (non-Ex) controls.
-    public static class CustomButton { public enum ControlStyle { Style1 = 0, Style2 } }
-    public static class CustomTextBox { public enum ControlStyle { Style1 = 0, Style2 } public enum StyleRegion { Lefthand = 0, Righthand } }
-    public static class CustomComboBox { public enum ControlStyle { Style1 = 0, Style2 } public enum ControlDirection { Direction1 = 0, Direction2 } }
-    public static class CustomRadioButton { public enum RadioButtonStyle { Style1 = 0, Style2 } }
-    public static class CustomTextButton { public enum STATE_TYPE { STATE_NORMAL = 0, STATE_OVER, STATE_DOWN, STATE_DISABLE } }
+    public static class CustomButton { public enum ControlStyle { Style1 = 0 } }
+    public static class CustomTextBox { public enum ControlStyle { Style1 = 0 } public enum StyleRegion { Lefthand = 0 } }
+    public static class CustomComboBox { public enum ControlStyle { Style2 = 1 } public enum ControlDirection { Direction1 = 0 } }
+    public static class CustomRadioButton { public enum RadioButtonStyle { Style1 = 0 } }
+    public static class CustomTextButton { public enum STATE_TYPE { STATE_NORMAL = 0 } }
 
-    /// <summary>An image button. BackgroundImageSet holds the images by state (normal, over, down, disabled); a
-    /// toggle button (ISToggle) flips ButtonToggled on each click unless ManualStateChange leaves that to the caller.</summary>
+    /// <summary>An image button. BackgroundImageSet holds the images by state (normal, over, down, disabled); the
+    /// caller sets ButtonToggled (no caller makes a button ISToggle, so a click toggles nothing here).</summary>
     public class CustomButtonEx : Button
     {
         readonly ToolTip m_ToolTip = new ToolTip();
@@ -38,11 +38,6 @@ namespace CommonCustomControlLib
             int n = Enabled ? m_nState : 3;
             if (m_ImageSet.Length > 0) BackgroundImage = m_ImageSet[Math.Min(n, m_ImageSet.Length - 1)];
         }
-        protected override void OnClick(EventArgs e)
-        {
-            if (ISToggle && !ManualStateChange) ButtonToggled = !ButtonToggled;
-            base.OnClick(e);
-        }
         protected override void OnMouseEnter(EventArgs e) { if (!m_bToggled) ButtonState = 1; base.OnMouseEnter(e); }
         protected override void OnMouseLeave(EventArgs e) { if (!m_bToggled) ButtonState = 0; base.OnMouseLeave(e); }
         protected override void OnEnabledChanged(EventArgs e) { ShowState(); base.OnEnabledChanged(e); }
@@ -56,11 +51,6 @@ namespace CommonCustomControlLib
         public CustomButton.ControlStyle Style;
         public Rectangle TextBounds;
         public Color TransparentColor;
-        protected override void OnClick(EventArgs e)
-        {
-            if (!ManualStateChange) ButtonState = CustomTextButton.STATE_TYPE.STATE_NORMAL;
-            base.OnClick(e);
-        }
     }
 
     /// <summary>A text box that can take digits only, upper case only or only the characters of CharacterSet.</summary>

@@ -41,7 +41,8 @@ namespace CommonCustomControlLib
         protected override void OnAfterSelect(TreeViewEventArgs e) { m_SelectedNode = e.Node; base.OnAfterSelect(e); }
     }
 
-    /// <summary>A CustomTreeView with check boxes in a panel; nodes of type RadioBtnNode are checked one at a time.</summary>
+    /// <summary>A CustomTreeView with check boxes in a panel. The callers set RadioBtnNode/CheckedBoxNode to NONE only,
+    /// so no node type gets a rule of its own here.</summary>
     public class CustomScrollTree : UserControl
     {
         public CustomTreeView treeView = new CustomTreeView { Dock = DockStyle.Fill, Name = "treeView", CheckBoxes = true };
@@ -49,22 +50,7 @@ namespace CommonCustomControlLib
         public bool UseUnCheck;
         public new int SetStyle;
 
-        public CustomScrollTree()
-        {
-            Controls.Add(treeView);
-            treeView.BeforeCheck += (s, e) =>
-            {
-                CustomTreeView.NodeInfo info = e.Node.Tag as CustomTreeView.NodeInfo;
-                if (e.Node.Checked && !UseUnCheck && info != null && RadioBtnNode != CustomTreeView.NODETYPE.NONE && info.NodeType == RadioBtnNode) e.Cancel = true;
-            };
-            treeView.AfterCheck += (s, e) =>
-            {
-                CustomTreeView.NodeInfo info = e.Node.Tag as CustomTreeView.NodeInfo;
-                if (!e.Node.Checked || info == null || RadioBtnNode == CustomTreeView.NODETYPE.NONE || info.NodeType != RadioBtnNode) return;
-                TreeNodeCollection siblings = e.Node.Parent == null ? treeView.Nodes : e.Node.Parent.Nodes;
-                foreach (TreeNode n in siblings) if (n != e.Node && n.Checked) n.Checked = false;
-            };
-        }
+        public CustomScrollTree() { Controls.Add(treeView); }
 
         public bool bUseHscroll { get { return treeView.Scrollable; } set { treeView.Scrollable = value; } }
         public void ChangeTreeSize() { treeView.Size = ClientSize; }
@@ -74,10 +60,10 @@ namespace CommonCustomControlLib
     public class DataListViewEx : DataGridView
     {
         public const string EMPTY_CELLS = "Empty_Cells";
-        public bool AbleSelectEmptyCell, IsAbleChoiceSelect, IsAbleSelect, ScrollLock, m_bFederation;
+        public bool AbleSelectEmptyCell, IsAbleChoiceSelect, IsAbleSelect, ScrollLock;
         public DATE_FORMAT_TYPE DateFormatType;
         public TIME_FORMAT_TYPE TimeFormatType;
-        public float FontSize = 9F;
+        public float FontSize;
 
         public DataListViewEx()
         {
@@ -89,7 +75,7 @@ namespace CommonCustomControlLib
 
         /// <summary>The tag of the selected row, or "Empty_Cells" when no row is selected.</summary>
         public object SelectedTag { get { return SelectedRows.Count > 0 && SelectedRows[0].Tag != null ? SelectedRows[0].Tag : EMPTY_CELLS; } }
-        public void SetFederationConfiguration(bool bFederation) { m_bFederation = bFederation; }
+        public void SetFederationConfiguration(bool bFederation) { }
         public void Update_Language(string[] columns)
         {
             for (int i = 0; i < columns.Length; i++)
@@ -98,13 +84,15 @@ namespace CommonCustomControlLib
             }
         }
 
-        /// <summary>Puts the event in its row (a new row at the top when it has none) and counts its confirmations.</summary>
+        /// <summary>Puts the event in its row (a new row at the top when it has none) and counts its confirmations:
+        /// the first "Confirmed" update of an event has nConfirmCount 1.</summary>
         public bool Update(EventLogTagObj tag)
         {
             if (Columns.Count == 0) return false;
             DataGridViewRow row = Rows.Cast<DataGridViewRow>().FirstOrDefault(r => r.Tag is EventLogTagObj t && t.Uuid == tag.Uuid);
+            EventLogTagObj old = row == null ? null : (EventLogTagObj)row.Tag;
             if (row == null) { Rows.Insert(0, 1); row = Rows[0]; }
-            else if (tag.m_strStatus == "Confirmed") tag.nConfirmCount = ((EventLogTagObj)row.Tag).nConfirmCount + 1;
+            if (tag.m_strStatus == "Confirmed") tag.nConfirmCount = (old == null ? 0 : old.nConfirmCount) + 1;
             row.Tag = tag;
             string strTimeFormat = (DateFormatType == DATE_FORMAT_TYPE.YYYY_MM_DD ? "yyyy-MM-dd " : "") + (TimeFormatType == TIME_FORMAT_TYPE.HOUR_24 ? "HH:mm:ss" : "hh:mm:ss tt");
             object[] values = { Rows.Count - row.Index, tag.m_nType, tag.m_strStatusText ?? tag.m_strStatus, tag.m_nType, "", tag.m_nDevUID, tag.m_strUser,
@@ -193,11 +181,8 @@ namespace CommonCustomControlLib
         protected override void OnFormClosed(FormClosedEventArgs e) { CloseForm?.Invoke(); base.OnFormClosed(e); }
     }
 
-    /// <summary>Shows one event picture large.</summary>
-    public class ThumbnailViewForm : Form
-    {
-        public ThumbnailViewForm() { BackgroundImageLayout = ImageLayout.Zoom; ShowInTaskbar = false; }
-    }
+    /// <summary>Shows one event picture large (the module only declares one).</summary>
+    public class ThumbnailViewForm : Form { }
 }
 
 namespace CommonCustomControlLib.Class
@@ -223,7 +208,8 @@ namespace CommonCustomControlLib.Class
             string path = GetPath(strKey);
             if (!File.Exists(path)) return;
             HashSet<string> checkedPaths = new HashSet<string>(File.ReadAllLines(path));
-            foreach (TreeNode n in AllNodes(tree.treeView.Nodes)) n.Checked = checkedPaths.Contains(n.FullPath);
+            foreach (TreeNode n in AllNodes(tree.treeView.Nodes).ToList())
+                if (n.Checked != checkedPaths.Contains(n.FullPath)) n.Checked = !n.Checked;
         }
     }
 }

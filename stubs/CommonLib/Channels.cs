@@ -7,7 +7,7 @@ using CommonLib.Control;
 
 namespace CommonLib.Channels
 {
-    [Flags] public enum ENTITY_STATUS : long { NONE = 0, CONNECT = 1, DISCONNECT = 2, RECORDING = 4, ALARM = 8, ALARM_ON = 16, FAENTITY_HAS_ALARM = 32 }
+    [Flags] public enum ENTITY_STATUS : long { CONNECT = 1, DISCONNECT = 2, RECORDING = 4, ALARM = 8, ALARM_ON = 16, FAENTITY_HAS_ALARM = 32 }
     public enum ADDRESS_TYPE { CMS = 0, DEVICE }
     /// <summary>The event channel kinds of the older console; they are values of CHANNEL_TYPE.</summary>
     public static class CHANNEL_EVENT_TYPE
@@ -33,7 +33,7 @@ namespace CommonLib.Channels
         public static readonly CHANNEL_TYPE CHANNEL_TYPE = CommonLib.CHANNEL_TYPE.CAMERA;
         public NetInfo NetInfo = new NetInfo();
         public uint m_nPtzCap;
-        public Camera() { ChannelType = CHANNEL_TYPE; Capability = CAPABILITY.VIDEO; }
+        public Camera() { ChannelType = CHANNEL_TYPE; }
     }
     public class Sensor : BaseUnit
     {
@@ -57,12 +57,12 @@ namespace CommonLib.Channels
         public object GetNode(Guid uuid) { return List.FirstOrDefault(n => n.m_Uuid == uuid); }
     }
 
-    public class MonitorInfo { public int m_nMonitorIndex; public int m_nMaxTile; }
+    public class MonitorInfo { public int m_nMonitorIndex, m_nMaxTile; }
     public class SystemInfo
     {
         public LANGUAGE_TYPE m_nLanguage;
         public bool m_bUseDocking, m_bViewCamName2;
-        public MonitorInfo[] m_Monitor = Enumerable.Range(0, 8).Select(i => new MonitorInfo { m_nMonitorIndex = i }).ToArray();
+        public MonitorInfo[] m_Monitor = Enumerable.Range(0, 8).Select(i => new MonitorInfo()).ToArray();
     }
 
     public class EventActionInfo
@@ -81,7 +81,8 @@ namespace CommonLib.Channels
 
     /// <summary>
     /// The console's configuration cache, kept in memory. A host fills it: AddUnit (cameras, sensors, relays, sites),
-    /// AddConfig, SetSiteTable, SetParent, SetPermission, SysInfo and EvtTable; the module reads it back.
+    /// AddConfig (user groups, client config), SetSiteTable (the channels assigned to a site or a group) and
+    /// SetPermission; the module reads it back.
     /// </summary>
     public class DataCenter
     {
@@ -98,7 +99,7 @@ namespace CommonLib.Channels
 
         public void AddUnit(BaseUnit unit) { lock (m_Units) m_Units[unit.Uuid] = unit; }
         public void AddConfig(BaseConfig config) { lock (m_Configs) m_Configs[config.Uuid] = config; }
-        public void SetSiteTable(Guid siteUuid, SiteTable table) { lock (m_SiteTables) m_SiteTables[siteUuid] = table; }
+        public void SetSiteTable(Guid uuid, SiteTable table) { lock (m_SiteTables) m_SiteTables[uuid] = table; }
         public void SetPermission(Guid uuid, USER_CAP cap) { lock (m_Permissions) m_Permissions[uuid] = cap; }
 
         public BaseUnit GetChannel(Guid uuid) { lock (m_Units) return m_Units.TryGetValue(uuid, out BaseUnit u) ? u : null; }
@@ -108,14 +109,8 @@ namespace CommonLib.Channels
         {
             lock (m_Configs) return m_Configs.Values.Where(c => type == CONFIGURATION_TYPE.CFG_CLIENT && c is ClientConfig).ToList();
         }
-        public SiteTable GetSiteTable(Guid uuid)
-        {
-            lock (m_SiteTables) return m_SiteTables.TryGetValue(uuid, out SiteTable t) ? t : new SiteTable();
-        }
-        public bool CheckUserPermission(Guid uuid, USER_CAP cap)
-        {
-            lock (m_Permissions) return m_Permissions.TryGetValue(uuid, out USER_CAP c) && (c & cap) == cap;
-        }
+        public SiteTable GetSiteTable(Guid uuid) { lock (m_SiteTables) return m_SiteTables.TryGetValue(uuid, out SiteTable t) ? t : new SiteTable(); }
+        public bool CheckUserPermission(Guid uuid, USER_CAP cap) { lock (m_Permissions) return m_Permissions.TryGetValue(uuid, out USER_CAP c) && (c & cap) == cap; }
         public bool IsFederated() { return m_bFederated; }
     }
 }

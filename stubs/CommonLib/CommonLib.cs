@@ -11,13 +11,13 @@ namespace CommonLib
     public enum MAN_TYPE { MAN_MAIN = 0, GOOGLE = 1, MAN_GOOGLEMAP = GOOGLE }
     public enum REQ_TYPE
     {
-        NONE = 0, MAP, REQ_SHOW_VIEWER, REQ_NOTIFY, REQ_CDB, REQ_EVENT_BROKER, REQ_ALARM_OUTPUT, REQ_FILE_UPLOAD, REQ_FILE_DOWNLOAD,
+        MAP = 1, REQ_SHOW_VIEWER, REQ_NOTIFY, REQ_CDB, REQ_ALARM_OUTPUT, REQ_FILE_UPLOAD, REQ_FILE_DOWNLOAD,
         CMD_REQ_FILE_MANAGE, CMD_REQ_PLAY_EVENT_LOG, REQ_OPEN_PTZ_CONTROL, REQ_CLOSE_PTZ_CONTROL, REQ_SHOW_INSTANT_PLAYBACK,
         REQ_SHOW_INSTANT_DEFAULT, REQ_PLAY_MEDIA_FROM_EVENT_LIB, REQ_PLAYER_ON_EVENT, REQ_RECORD_REQUEST_TO_EVENTVIEWER,
         REQ_LAYOUT_CHANGE_RECORD_COMMAND, MONITORING_REQUEST, MES_EVENT_VIEWER, MES_EVTLOG_PLAYER, MES_LOGIN_BTNCLICK,
         MES_LOGOUT_BTNCLICK, MES_WORKSTATION_LOCK
     }
-    public enum SUB_REQ_TYPE { NONE = 0, LOAD, MULTI_MONITOR, REQ_GET_LOGACTION_LIST, REQ_UPDATE_CHANNEL }
+    public enum SUB_REQ_TYPE { LOAD = 1, MULTI_MONITOR, REQ_GET_LOGACTION_LIST }
     public enum EVENT_TYPE
     {
         NONE = 0, EVENT_LOGIN, EVENT_LOGOUT, EVENT_CHANNEL, EVENT_CONFIG, EVENT_CONTACT_INFO, EVENT_DEVICE, EVENT_DEVICE_INFO,
@@ -26,21 +26,21 @@ namespace CommonLib
     }
     public enum SUB_EVENT_TYPE
     {
-        NONE = 0, EVENT_CONFIG_CATEGORY, EVENT_CONFIG_CHANNEL, EVENT_CONFIG_DEVICE, EVENT_CONFIG_GIS, EVENT_CONFIG_GIS_OBJECT,
+        EVENT_CONFIG_CATEGORY = 1, EVENT_CONFIG_CHANNEL, EVENT_CONFIG_DEVICE, EVENT_CONFIG_GIS, EVENT_CONFIG_GIS_OBJECT,
         EVENT_CONFIG_SYSTEM, EVENT_CONFIG_UNIT, EVENT_EVENT_SUB_NOTIFY, EVENT_EXTERNAL_MONITOR_INFO, EVENT_GIS_SUB_CHANGE,
         EVENT_STATE_UPDATE_CONFIG, OTHER_ETC_DISCONNECTED_TO_SERVER, OTHER_REBOOT
     }
     public enum RES_CODE { OK = 0, NOT_CLOSABLE = 1 }
-    public enum STREAM_TYPE { STREAM_PRIMARY = 0, STREAM_SECONDARY }
+    public enum STREAM_TYPE { STREAM_SECONDARY = 1 }
     public enum CONFIGURATION_TYPE { CFG_CLIENT = 0, CLIENT_CONFIG = CFG_CLIENT }
-    public enum LOG_TYPE { NONE = 0, LOG_ERROR, GET_EVENT_ACTION_BY_SENSOR_UID }
+    public enum LOG_TYPE { LOG_ERROR = 1, GET_EVENT_ACTION_BY_SENSOR_UID }
     public enum USER_CAP { PERMIT_CAP_VIEW = 1 }
-    public enum TIME_FORMAT_TYPE { HOUR_12 = 0, HOUR_24 }
+    public enum TIME_FORMAT_TYPE { HOUR_24 = 1 }
     public enum DATE_FORMAT_TYPE { YYYY_MM_DD = 0 }
-    [Flags] public enum CAPABILITY { NONE = 0, VIDEO = 1 }
+    [Flags] public enum CAPABILITY { VIDEO = 1 }
     [Flags] public enum PtzCapability : uint { Pan = 1, Tilt = 2, PTZ = 4 }
     public enum LICENSE_CAP { GOOGLEMAP = 0, Cap_Mapview_Google = GOOGLEMAP }
-    public enum CHANNEL_TYPE { NONE = 0, CAMERA, SENSOR, RELAY, NX, LIVE, PLAY, MEDIA, CAMERA_CHANNEL = CAMERA, SENSOR_CHANNEL = SENSOR }
+    public enum CHANNEL_TYPE { CAMERA = 1, SENSOR, RELAY, NX, LIVE, PLAY, MEDIA, CAMERA_CHANNEL = CAMERA, SENSOR_CHANNEL = SENSOR }
     public enum LANGUAGE_TYPE
     {
         FALANGUAGE_TYPE_ENGLISH = 0, FALANGUAGE_TYPE_KOREAN, FALANGUAGE_TYPE_JAPANESE, FALANGUAGE_TYPE_CHINESE, FALANGUAGE_TYPE_BULGARIAN,
@@ -92,7 +92,7 @@ namespace CommonLib
         public Guid m_Uuid;
         public List<object> m_lstData = new List<object>();
     }
-    public class MediaObj { public Guid m_Uuid; public List<object> m_lstData = new List<object>(); }
+    public class MediaObj { }
     public class MediaReq { public Guid Uuid; public int m_nScreenID; public STREAM_TYPE m_nStreamType; }
     public class ShowViewer { public MAN_TYPE m_nManType; public bool m_bShow; }
     public class User : BaseObj { public string m_strPassword; }
@@ -112,7 +112,7 @@ namespace CommonLib
             get { DateTime t = DateTime.Now; return new SYSTEM_TIME((ushort)t.Year, (ushort)t.Month, (ushort)t.Day, (ushort)t.Hour, (ushort)t.Minute, (ushort)t.Second, (ushort)t.Millisecond); }
         }
     }
-    public class SearchTime { public SYSTEM_TIME m_tStart, m_tEnd; }
+    public class SearchTime { public SYSTEM_TIME m_tStart; }
 
     public class TimeZoneInfo2
     {
@@ -143,20 +143,15 @@ namespace CommonLib
         public List<Action> m_lstAction = new List<Action>();
     }
 
-    /// <summary>The console's text table: the host loads it; GetText answers the id when a text is missing.</summary>
+    /// <summary>The console's text table. No host here loads one, so GetText answers the text's id itself.</summary>
+    /// <summary>The texts of the language table that the host loaded; an id not in it comes back as itself.</summary>
     public class Language
     {
         static readonly Language s_Instance = new Language();
-        readonly Dictionary<string, string> m_Table = new Dictionary<string, string>();
+        Dictionary<string, string> m_Table = new Dictionary<string, string>();
         public static Language GetInstance() { return s_Instance; }
-        public void Load(IDictionary<string, string> table)
-        {
-            lock (m_Table) { m_Table.Clear(); foreach (var kv in table) m_Table[kv.Key] = kv.Value; }
-        }
-        public string GetText(string strID)
-        {
-            lock (m_Table) { return strID != null && m_Table.TryGetValue(strID, out string text) ? text : strID; }
-        }
+        public void Load(Dictionary<string, string> table) { m_Table = new Dictionary<string, string>(table); }
+        public string GetText(string strID) { return strID != null && m_Table.TryGetValue(strID, out string text) ? text : strID; }
     }
 
     public static class DebugView
@@ -190,11 +185,8 @@ namespace CommonLib
             return log == null ? EVENT_TYPE.NONE : log.m_nEventType;
         }
         public static System.Drawing.FontFamily GetDefaultFont() { return System.Drawing.SystemFonts.DefaultFont.FontFamily; }
-        /// <summary>Whether activating the named control (outside the form) dims the form's title bar; menus' drop-downs don't.</summary>
-        public static bool ChangeTilteEnable(string strControlName)
-        {
-            return !string.IsNullOrEmpty(strControlName) && !strControlName.StartsWith("ToolStrip");
-        }
+        /// <summary>Whether activating the named control (outside the form) dims the form's title bar: here no control is exempt.</summary>
+        public static bool ChangeTilteEnable(string strControlName) { return true; }
     }
 
     public static class CommonFunction

@@ -46,8 +46,7 @@ namespace CommonLib.IManager
     public class BaseFormMan : Form, IBaseMan
     {
         readonly BlockingCollection<object> m_Queue = new BlockingCollection<object>();
-        Thread m_MsgThread;
-        volatile bool m_bRun;
+        volatile Thread m_MsgThread;
 
         public virtual int OnResponse(RequestObj ResObj) { return 0; }
         public virtual int OnEvent(EventObj EvtObj) { return 0; }
@@ -59,23 +58,29 @@ namespace CommonLib.IManager
         public void StartMsgThread()
         {
             if (m_MsgThread != null) return;
-            m_bRun = true;
-            m_MsgThread = new Thread(MsgLoop) { IsBackground = true, Name = "MsgThread" };
-            m_MsgThread.Start();
+            Thread thread = new Thread(MsgLoop) { IsBackground = true, Name = "MsgThread" };
+            m_MsgThread = thread;
+            thread.Start();
         }
         public void StopMsgThread()
         {
-            m_bRun = false;
-            m_MsgThread?.Join(1000);
+            Thread thread = m_MsgThread;
             m_MsgThread = null;
+            if (thread != null && thread != Thread.CurrentThread) thread.Join(1000);
         }
+        // A message waits (in order) while the form has no window handle, e.g. while the handle is re-created; a
+        // message for a disposed form is dropped. The loop ends when it is stopped or another loop replaced it.
         void MsgLoop()
         {
-            while (m_bRun)
+            object msg = null;
+            while (m_MsgThread == Thread.CurrentThread)
             {
-                if (!m_Queue.TryTake(out object msg, 100)) continue;
-                if (IsDisposed || !IsHandleCreated) continue;
-                try { BeginInvoke(new Action(() => Dispatch(msg))); } catch (InvalidOperationException) { }
+                if (msg == null && !m_Queue.TryTake(out msg, 100)) continue;
+                if (!IsDisposed && !IsHandleCreated) { Thread.Sleep(10); continue; }
+                object pending = msg;
+                msg = null;
+                if (IsDisposed) continue;
+                try { BeginInvoke(new Action(() => Dispatch(pending))); } catch (InvalidOperationException) { }
             }
         }
         void Dispatch(object msg)

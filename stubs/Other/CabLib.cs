@@ -56,11 +56,11 @@ namespace CabLib
             using (Stream stream = CabCrypto.Wrap(file, m_strKey, false))
             using (ZipArchive zip = new ZipArchive(stream, ZipArchiveMode.Read))
             {
-                string root = Path.GetFullPath(strTarget);
+                string root = Path.GetFullPath(strTarget).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 foreach (ZipArchiveEntry entry in zip.Entries)
                 {
                     string path = Path.GetFullPath(Path.Combine(root, entry.FullName));
-                    if (!path.StartsWith(root)) throw new IOException("Entry outside the target: " + entry.FullName);
+                    if (!path.StartsWith(root, System.StringComparison.Ordinal)) throw new IOException("Entry outside the target: " + entry.FullName);
                     Directory.CreateDirectory(Path.GetDirectoryName(path));
                     if (entry.Name.Length > 0) entry.ExtractToFile(path, true);
                 }

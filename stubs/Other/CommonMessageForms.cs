@@ -31,9 +31,9 @@ namespace CommonMessageForms
             Controls.Add(m_lblMessage);
             Controls.Add(new PictureBox { Image = icon.ToBitmap(), Dock = DockStyle.Left, Width = 48, SizeMode = PictureBoxSizeMode.CenterImage });
             Controls.Add(m_Buttons);
-            if (buttons == MessageBoxButtons.OK) AddButton(Language.GetInstance().GetText("IDS_CMS_OK"), DialogResult.OK);
-            else if (buttons == MessageBoxButtons.YesNo) { AddButton(Language.GetInstance().GetText("IDS_CMS_NO"), DialogResult.No); AddButton(Language.GetInstance().GetText("IDS_CMS_YES"), DialogResult.Yes); }
-            else { AddButton(Language.GetInstance().GetText("IDS_CMS_CANCEL"), DialogResult.Cancel); AddButton(Language.GetInstance().GetText("IDS_CMS_OK"), DialogResult.OK); }
+            if (buttons == MessageBoxButtons.OK) AddButton("OK", DialogResult.OK);
+            else if (buttons == MessageBoxButtons.YesNo) { AddButton("No", DialogResult.No); AddButton("Yes", DialogResult.Yes); }
+            else { AddButton("Cancel", DialogResult.Cancel); AddButton("OK", DialogResult.OK); }
         }
         void AddButton(string text, DialogResult result)
         {
@@ -55,7 +55,7 @@ namespace CommonMessageForms
     {
         readonly PictureBox m_Picture = new PictureBox { Dock = DockStyle.Fill, SizeMode = PictureBoxSizeMode.Zoom };
         readonly Label m_lblTime = new Label { Dock = DockStyle.Bottom, Height = 20 };
-        public bool bPrintForm, m_bCaptureAllScreen;
+        public bool bPrintForm;
 
         public DisplayInfoForm(string strTitle, bool bModal, Screen screen)
         {
@@ -70,6 +70,6 @@ namespace CommonMessageForms
             m_Picture.Image = bitmap;
             m_lblTime.Text = string.Format("{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", time.wYear, time.wMonth, time.wDay, time.wHour, time.wMinute, time.wSecond);
         }
-        public void UseCaptureAllScreen(bool bUse) { m_bCaptureAllScreen = bUse; }
+        public void UseCaptureAllScreen(bool bUse) { }
     }
 }

@@ -7,18 +7,13 @@ using XScreenCtrl;
 
 namespace CommonMultiMonitor
 {
-    /// <summary>A monitor's video form, holding its XScreen.</summary>
+    /// <summary>A monitor's video form, holding its XScreen (the host makes both).</summary>
     public class FormMultipleMonitor : Form
     {
         public XScreen xScreen;
         public bool bFullScreen;
         Rectangle m_rcNormal;
 
-        public FormMultipleMonitor(int nScreenID, int nMaxTile)
-        {
-            xScreen = new XScreen(nScreenID, nMaxTile) { Dock = DockStyle.Fill };
-            Controls.Add(xScreen);
-        }
         public void FullScreenChange(bool bFull)
         {
             if (bFull == bFullScreen) return;

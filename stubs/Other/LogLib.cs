@@ -22,18 +22,10 @@ namespace LogLib
         }
     }
 
-    /// <summary>Counts of events and confirmations per log type.</summary>
+    /// <summary>The confirmation counts of the console's event-type tree, which is not part of this project: nothing to count here.</summary>
     public class EventCount
     {
-        public Dictionary<LOG_TYPE, int> m_Count = new Dictionary<LOG_TYPE, int>();
-        public Dictionary<LOG_TYPE, int> m_ConfirmCount = new Dictionary<LOG_TYPE, int>();
-        public Dictionary<LOG_TYPE, CHANNEL_TYPE> m_UnitType = new Dictionary<LOG_TYPE, CHANNEL_TYPE>();
-
-        public void UpdtaeConfirmCount(LOG_TYPE nType, CHANNEL_TYPE nUnitType)
-        {
-            m_ConfirmCount[nType] = (m_ConfirmCount.TryGetValue(nType, out int n) ? n : 0) + 1;
-            m_UnitType[nType] = nUnitType;
-        }
+        public void UpdtaeConfirmCount(LOG_TYPE nType, CHANNEL_TYPE nUnitType) { }
     }
 
     /// <summary>The event log of a viewer: keeps the records it is given; Close writes them to the given file.</summary>
@@ -44,8 +36,6 @@ namespace LogLib
         public EventCount m_EvtCount = new EventCount();
 
         public InsertLog(string strFilePath) { m_strFilePath = strFilePath; }
-
-        public List<Log> Logs { get { lock (m_lstLog) return m_lstLog.ToList(); } }
 
         /// <summary>Keeps a record; bUpdate replaces the record of the same Uuid when there is one.</summary>
         public void AddLog(Log log, bool bUpdate)
@@ -61,13 +51,12 @@ namespace LogLib
         {
             if (string.IsNullOrEmpty(m_strFilePath)) return;
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(m_strFilePath)));
-            File.AppendAllLines(m_strFilePath, Logs.Select(l => string.Join("\t", l.Uuid, l.m_nLogID, l.m_nType, l.m_nStatus, l.m_nDeviceTime, l.m_strUser, l.m_strDescription)));
+            List<Log> logs;
+            lock (m_lstLog) logs = m_lstLog.ToList();
+            File.AppendAllLines(m_strFilePath, logs.Select(l => string.Join("\t", l.Uuid, l.m_nLogID, l.m_nType, l.m_nStatus, l.m_nDeviceTime, l.m_strUser, l.m_strDescription)));
         }
-        /// <summary>Counts the records per type (the texts of the event-type tree).</summary>
-        public void SetEventTypeTreeText(List<Log> lstLog)
-        {
-            foreach (Log log in lstLog) m_EvtCount.m_Count[log.m_nType] = (m_EvtCount.m_Count.TryGetValue(log.m_nType, out int n) ? n : 0) + 1;
-        }
+        /// <summary>Sets the texts of the console's event-type tree, which is not part of this project: nothing to do here.</summary>
+        public void SetEventTypeTreeText(List<Log> lstLog) { }
         /// <summary>The recorder (device) of a channel: its parent unit in the DataCenter.</summary>
         public Recorder Search_DeviceInfo(Guid uuid)
         {

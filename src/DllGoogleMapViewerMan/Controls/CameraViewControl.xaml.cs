@@ -84,7 +84,6 @@ namespace DllGoogleMapViewerMan.Controls
 
             isMediaOpened = true;
             currentActiveVideoTileNum++;
-            xTextBlockStatus.Text = "Connecting...";
         }
 
         public void MediaClose()
@@ -96,7 +95,6 @@ namespace DllGoogleMapViewerMan.Controls
 
             isMediaOpened = false;
             currentActiveVideoTileNum--;
-            xTextBlockStatus.Text = string.Empty;
         }
 
         // 서비스 정지 : 깜박임을 멈추고 영상을 닫는다.
@@ -113,16 +111,9 @@ namespace DllGoogleMapViewerMan.Controls
             requestForXScreen = null;
         }
 
+        // 영상은 콘솔(XScreen)이 그린다. 뷰에서 더 할 일은 없다.
         public void OnResponse(RequestObj ResObj)
         {
-            if (ResObj.m_nCommand == REQ_TYPE.REQ_OPEN_PTZ_CONTROL && isMediaOpened)
-            {
-                xTextBlockStatus.Text = "Live";
-            }
-            else if (ResObj.m_nCommand == REQ_TYPE.REQ_CLOSE_PTZ_CONTROL)
-            {
-                xTextBlockStatus.Text = string.Empty;
-            }
         }
 
         public void OnEvent(EventObj EvtObj)
@@ -134,7 +125,6 @@ namespace DllGoogleMapViewerMan.Controls
                 {
                     isMediaOpened = false;
                     currentActiveVideoTileNum--;
-                    xTextBlockStatus.Text = string.Empty;
                 }
                 return;
             }

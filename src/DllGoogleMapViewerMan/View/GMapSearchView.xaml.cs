@@ -35,7 +35,6 @@ namespace DllGoogleMapViewerMan.View
 
         private void xButtonSearch_Click(object sender, RoutedEventArgs e)
         {
-            xListBoxResult.ItemsSource = null;
             gmapControl.CodeAddress(xTextBoxAddress.Text);
         }
 
