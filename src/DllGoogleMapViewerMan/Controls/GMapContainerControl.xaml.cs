@@ -549,50 +549,28 @@ namespace DllGoogleMapViewerMan.Controls
 
         public string GetUniqueBuildingLayerName()
         {
-            List<BuildingLayerControl> lstBuilding = BuildingLayerControlList;
-            int buildingNum = 0;
-            string buildingName;
-            bool isExist;
-            do
-            {
-                buildingNum++;
-                buildingName = "Building" + buildingNum;
-                isExist = false;
-                for (int i = 0; i < lstBuilding.Count; i++)
-                {
-                    if (lstBuilding[i].NameExt.ToUpper() == buildingName.ToUpper())
-                    {
-                        isExist = true;
-                        break;
-                    }
-                }
-            } while (isExist);
-
-            return buildingName;
+            return GetUniqueName("Building", BuildingLayerControlList.ConvertAll(x => x.NameExt));
         }
 
         public string GetUniqueLineName()
         {
-            List<GMapObjectControl> lstControls = TotalGMapObjectControlList;
-            int lineNum = 0;
-            string lineName;
-            bool isExist;
+            return GetUniqueName("Line", TotalGMapObjectControlList.FindAll(x => x is PolygonControl).ConvertAll(x => x.NameExt));
+        }
+
+        /// <summary>
+        /// 이름 목록에 없는 첫 번째 prefix + 번호 (대소문자 무시)
+        /// </summary>
+        private string GetUniqueName(string prefix, List<string> lstName)
+        {
+            int num = 0;
+            string name;
             do
             {
-                lineNum++;
-                lineName = "Line" + lineNum;
-                isExist = false;
-                for (int i = 0; i < lstControls.Count; i++)
-                {
-                    if (lstControls[i] is PolygonControl && lstControls[i].NameExt.ToUpper() == lineName.ToUpper())
-                    {
-                        isExist = true;
-                        break;
-                    }
-                }
-            } while (isExist);
+                num++;
+                name = prefix + num;
+            } while (lstName.Exists(x => x.ToUpper() == name.ToUpper()));
 
-            return lineName;
+            return name;
         }
         public List<string> GetCurrentBuildingFloorNameList()
         {
