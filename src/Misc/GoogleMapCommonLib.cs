@@ -183,7 +183,7 @@ namespace DllGoogleMapViewerMan
                 }
                 else
                 {
-                    return CurrentNode.PrevNode.Nodes[CurrentNode.PrevNode.Nodes.Count - 1];
+                    return GetLastNode(CurrentNode.PrevNode);
                 }
             }
             else
@@ -228,7 +228,7 @@ namespace DllGoogleMapViewerMan
                     TreeNode ParentNode = GetParentNode(CurrentNode);
                     if (ParentNode == null)
                     {
-                        return ScrollTree.treeView.TopNode;
+                        return ScrollTree.treeView.Nodes[0];
                     }
                     else
                     {
@@ -248,7 +248,7 @@ namespace DllGoogleMapViewerMan
                 }
                 else
                 {
-                    return null;
+                    return GetParentNode(CurrentNode.Parent);
                 }
             }
             else
@@ -278,22 +278,15 @@ namespace DllGoogleMapViewerMan
 
             TreeNode node = currentNode;
 
-            if (node.Nodes.Count > 0 && FindUpText(strText, IsConsiderCapital, ScrollTree, GetPrevTreeNode(ScrollTree, node)))
+            TreeNode PrevNode = GetPrevTreeNode(ScrollTree, node);
+            if (IsStartedNode(PrevNode))
             {
-                bFind = true;
+                return false;
             }
             else
             {
-                TreeNode PrevNode = GetPrevTreeNode(ScrollTree, node);
-                if (IsStartedNode(PrevNode))
-                {
-                    return false;
-                }
-                else
-                {
-                    if (FindUpText(strText, IsConsiderCapital, ScrollTree, PrevNode))
-                        bFind = true;
-                }
+                if (FindUpText(strText, IsConsiderCapital, ScrollTree, PrevNode))
+                    bFind = true;
             }
 
             return bFind;
@@ -329,24 +322,17 @@ namespace DllGoogleMapViewerMan
 
             TreeNode node = currentNode;
 
-            if (node.Nodes.Count > 0 && FindDownText(strText, IsConsiderCapital, ScrollTree, node.Nodes[0]))
+            TreeNode NextNode = GetNextTreeNode(ScrollTree, currentNode);
+            if (NextNode != null)
             {
-                bFind = true;
-            }
-            else
-            {
-                TreeNode NextNode = GetNextTreeNode(ScrollTree, currentNode);
-                if (NextNode != null)
+                if (IsStartedNode(NextNode))
                 {
-                    if (IsStartedNode(NextNode))
-                    {
-                        return false;
-                    }
-                    else
-                    {
-                        if (FindDownText(strText, IsConsiderCapital, ScrollTree, NextNode))
-                            bFind = true;
-                    }
+                    return false;
+                }
+                else
+                {
+                    if (FindDownText(strText, IsConsiderCapital, ScrollTree, NextNode))
+                        bFind = true;
                 }
             }
 

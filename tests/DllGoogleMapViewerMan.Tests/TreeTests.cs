@@ -47,20 +47,22 @@ namespace DllGoogleMapViewerMan.Tests
             GoogleMapCommonLib.ParentTreeNodeCheck(node, node.Checked);
         }
 
-        // Ctrl+F in the favourite tree: the search goes down or up from the selected node across the groups,
-        // ignoring case and matching part of a name; when nothing matches the selection stays.
+        // Ctrl+F in the GIS tree (layer / building / floor / device): pre-order going down, its reverse going up,
+        // wrapping once and stopping at the start node; case is ignored and part of a name matches.
         [Theory]
-        [InlineData("Gangnam Station", true, "park", true, "Central Park")]
-        [InlineData("Bus 7", false, "HALL", true, "City Hall")]
-        [InlineData("City Hall", true, "zzz", false, "City Hall")]
-        public void FindInTheFavouriteTree(string from, bool down, string text, bool found, string selected)
+        [InlineData("Layer1", true, "gate", true, "Gate camera")]
+        [InlineData("Layer2", true, "gate", true, "Gate camera")]
+        [InlineData("Gate camera", true, "zzz", false, "Gate camera")]
+        [InlineData("Layer2", false, "cam-2f", true, "Cam-2F")]
+        public void FindInTheGisTree(string from, bool down, string text, bool found, string selected)
         {
             CustomScrollTree tree = new CustomScrollTree();
-            TreeNode spots = tree.treeView.Nodes.Add("Spot");
-            spots.Nodes.Add("Gangnam Station");
-            spots.Nodes.Add("City Hall");
-            tree.treeView.Nodes.Add("Area").Nodes.Add("Central Park");
-            tree.treeView.Nodes.Add("Route").Nodes.Add("Bus 7");
+            TreeNode layer1 = tree.treeView.Nodes.Add("Layer1");
+            TreeNode tower = layer1.Nodes.Add("Tower");
+            tower.Nodes.Add("1F").Nodes.Add("Cam-1F");
+            tower.Nodes.Add("2F").Nodes.Add("Cam-2F");
+            layer1.Nodes.Add("Gate camera");
+            tree.treeView.Nodes.Add("Layer2").Nodes.Add("Parking camera");
             tree.treeView.SelectedNode = FindByText(tree.treeView.Nodes, from);
 
             Assert.Equal(found, GoogleMapCommonLib.FindMatchingText(down, text, false, tree));
