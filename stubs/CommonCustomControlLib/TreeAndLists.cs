@@ -12,7 +12,8 @@ using CommonLib.Control;
 
 namespace CommonCustomControlLib
 {
-    /// <summary>A tree whose nodes carry a NodeInfo in their Tag; m_SelectedNode is the last node clicked.</summary>
+    /// <summary>A tree whose nodes carry a NodeInfo in their Tag; m_SelectedNode is the node under the mouse when a button
+    /// last went down (its check box included, so it is set before the check changes), or the node selected by key.</summary>
     public class CustomTreeView : TreeView
     {
         public enum NODETYPE { NONE = 0, CAMERA, PTZCAMERA, SENSOR, ALARM, ICON, SPOT, AREA, ROUTE, POLYGON, LAYER, BUILDING, FLOOR }
@@ -37,7 +38,7 @@ namespace CommonCustomControlLib
 
         public TreeNode m_SelectedNode;
 
-        protected override void OnNodeMouseClick(TreeNodeMouseClickEventArgs e) { m_SelectedNode = e.Node; base.OnNodeMouseClick(e); }
+        protected override void OnMouseDown(MouseEventArgs e) { m_SelectedNode = HitTest(e.Location).Node ?? m_SelectedNode; base.OnMouseDown(e); }
         protected override void OnAfterSelect(TreeViewEventArgs e) { m_SelectedNode = e.Node; base.OnAfterSelect(e); }
     }
 
@@ -133,9 +134,7 @@ namespace CommonCustomControlLib
         {
             foreach (Log log in EvtObj.m_lstData.OfType<Log>())
             {
-                EventLogTagObj tag = new EventLogTagObj { Uuid = log.Uuid, m_nUID = log.Uuid, m_nDevUID = log.ParentUuid, m_nLogUid = log.m_nLogID,
-                    m_nType = log.m_nType, m_strUser = log.m_strUser, m_strKeyword = log.m_strKeyword, m_DeviceTick = log.m_nDeviceTime };
-                CustomThumbnail thumb = new CustomThumbnail(new ThumbnailObj { EvtlogTag = tag });
+                CustomThumbnail thumb = new CustomThumbnail(new ThumbnailObj { EvtlogTag = EventLogTagObj.FromLog(log) });
                 thumb.DoubleClick += (s, e) => ThumbnailDoubleClick?.Invoke(s, e);
                 m_Panel.Controls.Add(thumb);
                 m_Panel.Controls.SetChildIndex(thumb, 0);

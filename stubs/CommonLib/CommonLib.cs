@@ -134,6 +134,15 @@ namespace CommonLib
         public System.Drawing.Rectangle MonitorRect;
         public string m_strConFirmDescription, m_strKeyword, m_strStatus, m_strStatusText, m_strUser;
         public int nConfirmCount;
+
+        /// <summary>The row of an event-log record, as the event list and the thumbnails show it.</summary>
+        internal static EventLogTagObj FromLog(Control.Log log)
+        {
+            return new EventLogTagObj { Uuid = log.Uuid, m_nUID = log.Uuid, m_nDevUID = log.ParentUuid, m_nLogUid = log.m_nLogID,
+                m_nType = log.m_nType, m_strUser = log.m_strUser, m_strKeyword = log.m_strKeyword, m_DeviceTick = log.m_nDeviceTime,
+                m_strStatus = log.m_nStatus.ToString(), m_strConFirmDescription = log.m_strDescription,
+                DtOccurrenceDeviceTime = CommUtil.ConvertTimeTToDateTime(log.m_nDeviceTime, DateTimeKind.Local) };
+        }
     }
 
     public class EventActionTable

@@ -7,16 +7,17 @@ using XScreenCtrl;
 
 namespace CommonMenuControlLib
 {
-    /// <summary>The menu bar at the top of a viewer: the logged-in user's id (Login_ID) and the login/logout button
-    /// (LogOut, whose text the module sets). Events change nothing here: the module sets the login state itself.</summary>
+    /// <summary>The menu bar at the top of a viewer: the logged-in user's id (Login_ID), the login/logout button
+    /// (LogOut, whose text the module sets) and the workstation lock button (Lock). Events change nothing here: the module sets the login state itself.</summary>
     public class CommonUpperViewMenu : UserControl
     {
         public Label Login_ID = new Label { Dock = DockStyle.Right, AutoSize = true };
         public Button LogOut = new Button { Dock = DockStyle.Right, AutoSize = true };
+        public Button Lock = new Button { Dock = DockStyle.Right, AutoSize = true, Text = "Lock" };
         public object VdmProcess;
         public bool bBroadCastRunning, bVMMRunning;
 
-        public CommonUpperViewMenu() { Controls.Add(Login_ID); Controls.Add(LogOut); }
+        public CommonUpperViewMenu() { Controls.Add(Login_ID); Controls.Add(LogOut); Controls.Add(Lock); }
 
         public void SetLogInoforImg(bool bLogin, string strID, string strPassword)
         {

@@ -3,6 +3,8 @@
 using System.Drawing;
 using System.Windows.Forms;
 using CommonCustomControlLib;
+using CommonLib;
+using CommonLib.IManager;
 using XScreenCtrl;
 
 namespace CommonMultiMonitor
@@ -23,7 +25,8 @@ namespace CommonMultiMonitor
         }
     }
 
-    /// <summary>The drop-down that picks how many monitors (1 to 4) are used.</summary>
+    /// <summary>The drop-down that picks how many monitors (1 to 4) are used: clicking N asks the console (MAN_MAIN)
+    /// to open N monitors and hides the drop-down.</summary>
     public class MultiMonitorForm : Form
     {
         public CustomButtonEx SingleMonitorBt = new CustomButtonEx { Text = "1" }, DualMonitorBt = new CustomButtonEx { Text = "2" },
@@ -35,7 +38,19 @@ namespace CommonMultiMonitor
             ShowInTaskbar = false;
             Size = new Size(4 * 30, 30);
             CustomButtonEx[] buttons = { SingleMonitorBt, DualMonitorBt, ThridMonitorBt, QuadMonitorBt };
-            for (int i = 0; i < buttons.Length; i++) { buttons[i].SetBounds(i * 30, 0, 30, 30); Controls.Add(buttons[i]); }
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                int nCount = i + 1;
+                buttons[i].SetBounds(i * 30, 0, 30, 30);
+                buttons[i].Click += (s, e) => RequestOpenMonitor(nCount);
+                Controls.Add(buttons[i]);
+            }
+        }
+        void RequestOpenMonitor(int nCount)
+        {
+            RequestObj reqObj = new RequestObj(REQ_TYPE.MONITORING_REQUEST, SUB_REQ_TYPE.MULTI_MONITOR) { m_nParam = nCount };
+            IManInput.Get(MAN_TYPE.MAN_MAIN)?.Request(ref reqObj);
+            Hide();
         }
         public void SetUseMontiorCount(int nCount)
         {

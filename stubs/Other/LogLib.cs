@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CommonCustomControlLib;
 using CommonLib;
 using CommonLib.Channels;
 using CommonLib.Control;
@@ -28,16 +29,18 @@ namespace LogLib
         public void UpdtaeConfirmCount(LOG_TYPE nType, CHANNEL_TYPE nUnitType) { }
     }
 
-    /// <summary>The event log of a viewer: keeps the records it is given; Close writes them to the given file.</summary>
+    /// <summary>The event log of a viewer: keeps the records it is given and shows each in the viewer's event list;
+    /// Close writes them to the given file.</summary>
     public class InsertLog
     {
         readonly List<Log> m_lstLog = new List<Log>();
         readonly string m_strFilePath;
+        readonly DataListViewEx m_EventListView;
         public EventCount m_EvtCount = new EventCount();
 
-        public InsertLog(string strFilePath) { m_strFilePath = strFilePath; }
+        public InsertLog(string strFilePath, DataListViewEx eventListView) { m_strFilePath = strFilePath; m_EventListView = eventListView; }
 
-        /// <summary>Keeps a record; bUpdate replaces the record of the same Uuid when there is one.</summary>
+        /// <summary>Keeps a record and puts it in its row of the list; bUpdate replaces the record of the same Uuid when there is one.</summary>
         public void AddLog(Log log, bool bUpdate)
         {
             lock (m_lstLog)
@@ -45,8 +48,9 @@ namespace LogLib
                 int nIndex = bUpdate ? m_lstLog.FindIndex(l => l.Uuid == log.Uuid) : -1;
                 if (nIndex >= 0) m_lstLog[nIndex] = log; else m_lstLog.Add(log);
             }
+            m_EventListView.Update(EventLogTagObj.FromLog(log));
         }
-        public void Clear() { lock (m_lstLog) m_lstLog.Clear(); }
+        public void Clear() { lock (m_lstLog) m_lstLog.Clear(); m_EventListView.Rows.Clear(); }
         public void Close()
         {
             if (string.IsNullOrEmpty(m_strFilePath)) return;

@@ -24,6 +24,7 @@ namespace DllGoogleMapViewerMan
         {
             this.StopMsgThread();
             googleMapViewerWPF1.StopService();
+            googleMapViewerWPF1.Release();
 
             // 꺼질때 로그 파일에 다 저장하고 꺼야됨.
             if (null != m_LogManager)
@@ -592,15 +593,10 @@ namespace DllGoogleMapViewerMan
         private bool IsEvtObjVisibleMap(Guid objectUID)
         {
 
-            TreeNode[] t_node = null;
-            for (int nCnt = 0; nCnt < this.CustomGISObjectTreeView.treeView.Nodes.Count; nCnt++)
+            TreeNode t_node = FindTree(objectUID.ToString(), this.CustomGISObjectTreeView.treeView.Nodes.Cast<TreeNode>().FirstOrDefault());
+            if (t_node != null)
             {
-                t_node = this.CustomGISObjectTreeView.treeView.Nodes[nCnt]
-                    .Nodes.Cast<TreeNode>().Where(r => ((CustomTreeView.NodeInfo)r.Tag).UID == objectUID.ToString()).ToArray();
-                if (t_node.Length > 0)
-                {
-                    return t_node[0].Checked;
-                }
+                return t_node.Checked;
             }
 
             return false;

@@ -78,8 +78,6 @@ namespace DllGoogleMapViewerMan
         {
             CustomTreeView.NodeInfo selectedItemTag = (CustomTreeView.NodeInfo)CustomGISObjectTreeView.treeView.m_SelectedNode.Tag;
             String strSelectedItemUID = selectedItemTag.UID;
-            CustomTreeView.NodeInfo selectedParentItemTag = (CustomTreeView.NodeInfo)CustomGISObjectTreeView.treeView.m_SelectedNode.Parent.Tag;
-            String strSelectedParentItemUID = selectedParentItemTag.UID;
 
             //선택된 노드
             TreeNode nodeSelectedItem = CustomGISObjectTreeView.treeView.m_SelectedNode;

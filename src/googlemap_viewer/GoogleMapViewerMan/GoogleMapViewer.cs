@@ -247,7 +247,6 @@ namespace DllGoogleMapViewerMan
             this.m_btnSpotMode.ToggleON = false;
             this.m_btnSpotMode.ToolTipText = "다중 선택";
             this.m_btnSpotMode.UseVisualStyleBackColor = true;
-            this.m_btnSpotMode.Visible = false;
             this.m_btnSpotMode.Click += new System.EventHandler(this.m_btnSpotMode_Click);
             // 
             // pictureBox3
@@ -259,7 +258,6 @@ namespace DllGoogleMapViewerMan
             this.pictureBox3.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
             this.pictureBox3.TabIndex = 21;
             this.pictureBox3.TabStop = false;
-            this.pictureBox3.Visible = false;
             // 
             // pictureBox2
             // 
@@ -348,7 +346,6 @@ namespace DllGoogleMapViewerMan
             this.m_btnAreaMode.ToggleON = false;
             this.m_btnAreaMode.ToolTipText = "영역 검색";
             this.m_btnAreaMode.UseVisualStyleBackColor = true;
-            this.m_btnAreaMode.Visible = false;
             this.m_btnAreaMode.Click += new System.EventHandler(this.BtnAreaMode_Click);
             // 
             // m_btnMultiMonitor
@@ -508,7 +505,6 @@ namespace DllGoogleMapViewerMan
             this.m_btnSequence.ToggleON = false;
             this.m_btnSequence.ToolTipText = "스팟 시퀀스";
             this.m_btnSequence.UseVisualStyleBackColor = true;
-            this.m_btnSequence.Visible = false;
             // 
             // m_btnRouteSearch
             // 
@@ -531,7 +527,6 @@ namespace DllGoogleMapViewerMan
             this.m_btnRouteSearch.ToggleON = false;
             this.m_btnRouteSearch.ToolTipText = "루트 검색";
             this.m_btnRouteSearch.UseVisualStyleBackColor = true;
-            this.m_btnRouteSearch.Visible = false;
             this.m_btnRouteSearch.Click += new System.EventHandler(this.m_btnRouteSearch_Click);
             // 
             // m_btnMeasureDistance

@@ -73,7 +73,7 @@ namespace DllGoogleMapViewerMan
 
         private bool m_bFavoriteEntrance = true;
         private bool m_bFavoriteInit;
-        private bool m_bEntrance;
+        private bool m_bEntrance = true;
         private bool m_bObjectInit;
         private bool bIsFirst = true;
 
@@ -139,7 +139,7 @@ namespace DllGoogleMapViewerMan
             InitializeComponent();
 
             m_DataCenter = DataCenter.GetInstance();
-            m_LogManager = new InsertLog(CommUtil.GetDBPath() + "\\Console\\GoogleMap\\GoogleMapEventLog.log");
+            m_LogManager = new InsertLog(CommUtil.GetDBPath() + "\\Console\\GoogleMap\\GoogleMapEventLog.log", LiveEventListView);
             m_modifyForm = new GoogleModifyForm(ModifyFormCallback);
             m_FileManage = new GoogleMapFileManagemenet();
             m_lstgMapLayer = new List<GMapNormalLayer>();
@@ -211,6 +211,7 @@ namespace DllGoogleMapViewerMan
 
             m_btnSequence.Click += BtnSequence_Click;
             commonUpperViewMenu1.LogOut.Click += ViewMenu_ControlEvent;
+            commonUpperViewMenu1.Lock.Click += MenuLock_Event;
 
             GMapMessenger.Instance.eGMapLoadCompleted += googleMapViewerWPF1_eGMapLoadCompleted;
             GMapMessenger.Instance.eCommandGMapShowCamera += googleMapViewerWPF1_eCommandGMapShowCamera;
