@@ -657,23 +657,40 @@ namespace DllGoogleMapViewerMan.Controls
 
         public void AddFloorImage(string floorImageName)
         {
-            MessageBox.Show("Container.AddFloorImage");
+            if (currentFloorLayerControl == null)
+            {
+                return;
+            }
+            currentFloorLayerControl.BackImageFileNameExtOnly = floorImageName;
         }
 
         public void RemoveFloorImage()
         {
-            MessageBox.Show("Container.RemoveFloorImage");
+            if (currentFloorLayerControl == null)
+            {
+                return;
+            }
+            ((Model.Layers.GMapFloorLayer)currentFloorLayerControl.GMapObject).BackImageFileNameExtOnly = string.Empty;
+            currentFloorLayerControl.xBackgroundImage.Source = null;
         }
 
         public void LockFloorImage()
         {
-            MessageBox.Show("Container.LockFloorImage");
+            if (currentFloorLayerControl == null)
+            {
+                return;
+            }
+            currentFloorLayerControl.IsLocked = true;
 
         }
 
         public void UnlockFloorImage()
         {
-            MessageBox.Show("Container.UnlockFloorImage");
+            if (currentFloorLayerControl == null)
+            {
+                return;
+            }
+            currentFloorLayerControl.IsLocked = false;
         }
 
         public void Release()

@@ -41,6 +41,22 @@ namespace DllGoogleMapViewerMan.Controls
         #region 즐겨찾기 저장
 
         /// <summary>
+        /// 즐겨찾기 이름의 파일 이름으로 쓸 수 없는 문자를 ♣로 변경한다.
+        /// </summary>
+        public static string GetFavoriteFileName(string strName)
+        {
+            char[] invalidCharacterMap = { '\\', '/', ':', '*', '?', '"', '<', '>', '|' };
+            if (strName.IndexOfAny(invalidCharacterMap) != -1)
+            {
+                foreach (char invalidChar in System.IO.Path.GetInvalidFileNameChars())
+                {
+                    strName = strName.Replace(invalidChar, '♣');
+                }
+            }
+            return strName;
+        }
+
+        /// <summary>
         /// 현재 수정되어진 점 즐겨찾기를 저장한다.
         /// </summary>
         public void SaveModifiedPoint()
@@ -54,7 +70,7 @@ namespace DllGoogleMapViewerMan.Controls
 
             //저장할 xml Root문서를 얻는다. 
             string strPointName = point.Name;
-            string strPath = GMapConstSet.GMapFavoritePointPath + strPointName + ".xml";
+            string strPath = GMapConstSet.GMapFavoritePointPath + GetFavoriteFileName(strPointName) + ".xml";
             XmlDocument xmlDoc = point.MakeXml();
 
             System.IO.File.Delete(strPath);
@@ -82,7 +98,7 @@ namespace DllGoogleMapViewerMan.Controls
                 return;
 
             string strName = favoriteRgn.Name;
-            string strPath = GMapConstSet.GMapFavoriteRegionPath + strName + ".xml";
+            string strPath = GMapConstSet.GMapFavoriteRegionPath + GetFavoriteFileName(strName) + ".xml";
             XmlDocument xmlDoc = favoriteRgn.MakeXml();
 
             System.IO.File.Delete(strPath);
@@ -119,7 +135,7 @@ namespace DllGoogleMapViewerMan.Controls
 
             GMapFavoriteRoute modifiedFavoriteRoute = null;
             modifiedFavoriteRoute = new GMapFavoriteRoute(favRoute.ID, favRoute.Name, favRoute.LineColor, favRoute.LineThicknessMiter, favRoute.PointLatLngList, favRoute.LineOpacity, null);
-            string strPath = GMapConstSet.GMapFavoriteRoutePath + favRoute.Name + ".xml";
+            string strPath = GMapConstSet.GMapFavoriteRoutePath + GetFavoriteFileName(favRoute.Name) + ".xml";
             XmlDocument xmlDoc = modifiedFavoriteRoute.MakeXml();
 
             System.IO.File.Delete(strPath);

@@ -202,6 +202,15 @@ namespace DllGoogleMapViewerMan.Controls
         #region ChangeObjectName
         public void ChangeObjectName(string objectID, string objectName)
         {
+            GMapObjectControl control = Find(objectID);
+            if (control != null)
+            {
+                control.NameExt = objectName;
+                if (control.GMapObjectType == GMapObjectType.Icon)
+                {
+                    ((IconControl)control).Text = objectName;
+                }
+            }
         }
         #endregion // ChangeObjectName
 
@@ -671,7 +680,7 @@ namespace DllGoogleMapViewerMan.Controls
             bool bIsNewObject = false;
             string strName = gmapRegion.Name;
             string strDisplayName = strName;
-            string strFilePath = GMapConstSet.GMapFavoriteRegionPath + strName + ".xml";
+            string strFilePath = GMapConstSet.GMapFavoriteRegionPath + GetFavoriteFileName(strName) + ".xml";
             if (string.IsNullOrWhiteSpace(strName))
             {
                 View.NameView dlg = new View.NameView();

@@ -429,7 +429,7 @@ namespace DllGoogleMapViewerMan
             }
             else if (e.GMapFavorite.ObjectType == GMapObjectType.FavoriteRoute)
             {
-                string filePath2 = CommUtil.GetDBPath() + "\\Console\\GoogleMap\\FavoriteRoute\\" + name + ".xml";
+                string filePath2 = CommUtil.GetDBPath() + "\\Console\\GoogleMap\\FavoriteRoute\\" + DllGoogleMapViewerMan.Controls.GMapContainerControl.GetFavoriteFileName(name) + ".xml";
                 InsertParentTreeNode(ref CustomFavoriteTreeView, tree_Name, filePath2, GOBJECT_TYPE.ROUTE, m_CnTxtRoute);
                 googleMapViewerWPF1.LoadRoute(GetInnerXML(filePath2));
                 m_btnRouteSearch.ButtonToggled = false;
@@ -437,7 +437,7 @@ namespace DllGoogleMapViewerMan
             }
             else if (e.GMapFavorite.ObjectType == GMapObjectType.FavoriteRegion)
             {
-                string filePath2 = CommUtil.GetDBPath() + "\\Console\\GoogleMap\\FavoriteRegion\\" + name + ".xml";
+                string filePath2 = CommUtil.GetDBPath() + "\\Console\\GoogleMap\\FavoriteRegion\\" + DllGoogleMapViewerMan.Controls.GMapContainerControl.GetFavoriteFileName(name) + ".xml";
                 InsertParentTreeNode(ref CustomFavoriteTreeView, tree_Name, filePath2, GOBJECT_TYPE.AREA, m_CnTxtArea);
                 m_btnAreaMode.ButtonToggled = false;
             }

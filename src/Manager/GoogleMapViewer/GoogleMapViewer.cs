@@ -88,7 +88,7 @@ namespace DllGoogleMapViewerMan
             if (e.GMapFavorite.FavoriteType == GMapFavorite.GMapFavoriteType.Route)
             {
                 m_btnRouteSearch.ButtonToggled = false;
-                string strPath = CommUtil.GetDBPath() + "\\Console\\GoogleMap\\FavoriteRoute\\" + e.GMapFavorite.Name + ".xml";
+                string strPath = CommUtil.GetDBPath() + "\\Console\\GoogleMap\\FavoriteRoute\\" + DllGoogleMapViewerMan.Controls.GMapContainerControl.GetFavoriteFileName(e.GMapFavorite.Name) + ".xml";
                 googleMapViewerWPF1.LoadRoute(GetInnerXML(strPath));
                 googleMapViewerWPF1.ClearCurrentRoute();
                 googleMapViewerWPF1.SetGMapMouseOperation(GMapMouseOperation.MapPanning);
@@ -237,7 +237,7 @@ namespace DllGoogleMapViewerMan
             else if (nType == GOBJECT_TYPE.AREA) // Region
             {
                 string strPath = CommUtil.GetDBPath() + "\\Console\\GoogleMap";
-                string strFileLocation = strPath + "\\FavoriteRegion\\" + strName + ".xml";
+                string strFileLocation = strPath + "\\FavoriteRegion\\" + DllGoogleMapViewerMan.Controls.GMapContainerControl.GetFavoriteFileName(strName) + ".xml";
 
                 googleMapViewerWPF1.ClearRegion(GetInnerXML(strFileLocation));
                 if (strFileLocation != "" && File.Exists(strFileLocation))
@@ -256,7 +256,7 @@ namespace DllGoogleMapViewerMan
             else if (nType == GOBJECT_TYPE.ROUTE)
             {
                 string strPath = CommUtil.GetDBPath() + "\\Console\\GoogleMap";
-                string strFileLocation = strPath + "\\FavoriteRoute\\" + strName + ".xml";
+                string strFileLocation = strPath + "\\FavoriteRoute\\" + DllGoogleMapViewerMan.Controls.GMapContainerControl.GetFavoriteFileName(strName) + ".xml";
 
                 googleMapViewerWPF1.ClearRoute(GetInnerXML(strFileLocation));
                 if (strFileLocation != "" && File.Exists(strFileLocation))

@@ -463,6 +463,7 @@ namespace DllGoogleMapViewerMan.Controls
             List<FavoritePointControl> cameraIconControlList = new List<FavoritePointControl>();
 
             var objectControlList = this.GetAllAvailableGMapObjectList();
+            objectControlList.AddRange(this.m_lstFavoritePoint);
             for (int i = objectControlList.Count - 1; i >= 0; i--)
             {
                 GMapObjectControl temp = objectControlList[i];
@@ -802,6 +803,7 @@ namespace DllGoogleMapViewerMan.Controls
             {
                 removedGMapObjectList.AddRange(this.currentFloorLayerControl.RemoveSelectedFavoritePoints());
             }
+            removedGMapObjectList.AddRange(this.m_lstFavoritePoint.Where(point => point.IsSelected).Select(point => point.GMapObject));
 
             if (removedGMapObjectList.Count > 0)
             {

@@ -146,7 +146,7 @@ namespace DllGoogleMapViewerMan.Controls.LayerControls
             return removedObjList;
         }
 
-        // 현재 리스트 중 IsSelected 상태인 객체들 중 FavoritePointControl 객체만 일제히 제거하고, 자신과 연결된 컨트롤 파일까지 삭제한다. [GMapObject 리스트 반환]
+        // 현재 리스트 중 IsSelected 상태인 객체들 중 FavoritePointControl 객체만 일제히 제거한다 (연결된 파일은 NotifyGMapFavoriteRemoved를 받는 폼에서 삭제한다). [GMapObject 리스트 반환]
         public List<GMapObject> RemoveSelectedFavoritePoints()
         {
             List<GMapObject> removedObjList = new List<GMapObject>();
@@ -157,13 +157,6 @@ namespace DllGoogleMapViewerMan.Controls.LayerControls
 
                 if (foundObjectControl != null && foundObjectControl is FavoritePointControl && foundObjectControl.IsSelected)
                 {
-                    string controlFileFullName = GMapConstSet.GMapFavoritePointPath + (foundObjectControl as FavoritePointControl).GMapObject.Name + ".xml";
-
-                    if (File.Exists(controlFileFullName))
-                    {
-                        File.Delete(controlFileFullName);
-                    }
-
                     removedObjList.Add(foundObjectControl.GMapObject);
 
                     foundObjectControl.Release();

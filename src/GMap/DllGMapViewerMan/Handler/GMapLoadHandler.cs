@@ -381,7 +381,7 @@ namespace DllGoogleMapViewerMan.Handler
                                                     {
                                                         gmapObject = new GMapCamera(objectID, objectName, camera.NetInfo.GetAddress(ADDRESS_TYPE.CMS),
                                                             camera.NetInfo.GetPort(ADDRESS_TYPE.CMS), objectDescription, camera.ChannelSubType, bIsSetAngleOfView,
-                                                            dAngleOfView, dAngleEllipseLeft, dAngleEllipseTop, bIsVisible, bIsVisibleCameraView,
+                                                            dAngleEllipseLeft, dAngleEllipseTop, dAngleOfView, bIsVisible, bIsVisibleCameraView,
                                                             bObjectIsLocked, true, dPinnedWidth, dPinnedHeight, dDistanceXFromIcon, dDistanceYFromIcon,
                                                             dObjectX, dObjectY, dObjectWidth, dObjectHeight);
 
@@ -952,7 +952,7 @@ namespace DllGoogleMapViewerMan.Handler
                                                                 {
                                                                     object2 = new GMapCamera(objectID, objectName, camera.NetInfo.GetAddress(ADDRESS_TYPE.CMS),
                                                                         camera.NetInfo.GetPort(ADDRESS_TYPE.CMS), objectDescription, camera.ChannelSubType, bIsSetAngleOfView,
-                                                                        dAngleOfView, dAngleEllipseLeft, dAngleEllipseTop, bIsVisible, bIsVisibleCameraView,
+                                                                        dAngleEllipseLeft, dAngleEllipseTop, dAngleOfView, bIsVisible, bIsVisibleCameraView,
                                                                         bObjectIsLocked, true, dPinnedWidth, dPinnedHeight, dDistanceXFromIcon, dDistanceYFromIcon,
                                                                         dObjectX, dObjectY, dObjectWidth, dObjectHeight);
 
@@ -966,7 +966,7 @@ namespace DllGoogleMapViewerMan.Handler
                                                             if (bCameraAdded == false)
                                                             {
                                                                 object2 = new GMapCamera(objectID, objectName, "", 5600, objectDescription, 0, bIsSetAngleOfView,
-                                                                    dAngleOfView, dAngleEllipseLeft, dAngleEllipseTop, bIsVisible, bIsVisibleCameraView,
+                                                                    dAngleEllipseLeft, dAngleEllipseTop, dAngleOfView, bIsVisible, bIsVisibleCameraView,
                                                                     bObjectIsLocked, true, dPinnedWidth, dPinnedHeight, dDistanceXFromIcon, dDistanceYFromIcon,
                                                                     dObjectX, dObjectY, dObjectWidth, dObjectHeight);
 
