@@ -320,8 +320,6 @@ namespace DllGoogleMapViewerMan
                 return false;
             }
 
-            TreeNode node = currentNode;
-
             TreeNode NextNode = GetNextTreeNode(ScrollTree, currentNode);
             if (NextNode != null)
             {

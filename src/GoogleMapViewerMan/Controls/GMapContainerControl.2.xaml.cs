@@ -201,15 +201,7 @@ namespace DllGoogleMapViewerMan.Controls
                     return;
                 }
 
-                char[] invalidCharacterMap = { '\\', '/', ':', '*', '?', '"', '<', '>', '|' };
-                if (favRoute.Name.IndexOfAny(invalidCharacterMap) != -1)
-                {
-                    // detect spclial char
-                    foreach (char invalidChar in System.IO.Path.GetInvalidFileNameChars())
-                    {
-                        favRoute.Name = favRoute.Name.Replace(invalidChar, '♣');
-                    }
-                }
+                favRoute.Name = GetFavoriteFileName(favRoute.Name);
 
                 string strPath = GMapConstSet.GMapFavoriteRoutePath + favRoute.Name + ".xml";
                 if (System.IO.File.Exists(strPath))

@@ -690,14 +690,7 @@ namespace DllGoogleMapViewerMan.Controls
                     strName = dlg.TextName;
                     strDisplayName = strName;
                     if (string.IsNullOrWhiteSpace(strName)) return;
-                    char[] invalids = new char[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' };
-                    if (strName.IndexOfAny(invalids) != -1)
-                    {
-                        foreach (char c in System.IO.Path.GetInvalidFileNameChars())
-                        {
-                            strName = strName.Replace(c, '♣');
-                        }
-                    }
+                    strName = GetFavoriteFileName(strName);
                     strFilePath = GMapConstSet.GMapFavoriteRegionPath + strName + ".xml";
                     if (System.IO.File.Exists(strFilePath))
                     {

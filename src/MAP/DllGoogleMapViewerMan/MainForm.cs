@@ -397,12 +397,7 @@ namespace DllGoogleMapViewerMan
                     }
 
                     treeName = name;
-                    char[] chr = new char[] { '\\', '/', ':', '*', '?', '"', '<', '>', '|' };
-                    if (name.IndexOfAny(chr) != -1) // invalid문자열 ♣로 변경
-                    {
-                        foreach (char c in System.IO.Path.GetInvalidFileNameChars())
-                            name = name.Replace(c, '♣');
-                    }
+                    name = DllGoogleMapViewerMan.Controls.GMapContainerControl.GetFavoriteFileName(name); // invalid문자열 ♣로 변경
                     filePath = GMapConstSet.GMapFavoritePointPath + name + ".xml";
 
                     // 중복 된 이름인지 체크

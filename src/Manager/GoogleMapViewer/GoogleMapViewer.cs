@@ -453,14 +453,7 @@ namespace DllGoogleMapViewerMan
                 strModifiedName = strName;
                 tempFav = null;
 
-                char[] chanInvalidChar = { '\\', '/', ':', '*', '?', '"', '<', '>', '|' };
-                if (strName.IndexOfAny(chanInvalidChar) != -1)
-                {
-                    foreach (char chRep in Path.GetInvalidFileNameChars())
-                    {
-                        strName = strName.Replace(chRep, '♣');
-                    }
-                }
+                strName = DllGoogleMapViewerMan.Controls.GMapContainerControl.GetFavoriteFileName(strName);
 
                 strOldFile = "";
                 if (type == GOBJECT_TYPE.AREA)
