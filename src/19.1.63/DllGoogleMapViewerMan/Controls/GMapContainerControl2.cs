@@ -683,6 +683,11 @@ namespace DllGoogleMapViewerMan.Controls
 
                             GMapMessenger.Instance.NotifyGMapFloorLayerChanged(this.currentFloorLayerID);
                         }
+                        else
+                        {
+                            this.currentFloorLayerID = string.Empty;
+                            this.currentFloorLayerControl = null;
+                        }
                     }
 
                     this.xGMapFloorListControl.RefreshFloorList(this.CurrentBuildingLayerControl, this.currentFloorLayerControl);
@@ -774,6 +779,10 @@ namespace DllGoogleMapViewerMan.Controls
                     }
                     else
                     {
+                        if (removedGMapObjectList.Count > 0)
+                        {
+                            GMapMessenger.Instance.NotifyGMapObjectRemoved(removedGMapObjectList);
+                        }
                         return;
                     }
                 }
