@@ -348,6 +348,11 @@ namespace DllGoogleMapViewerMan.Controls
             {
                 pointLatLngList.Add(m_lstpointControl[i].CenterLatLng);
             }
+            GMapPolygon gmapPolygon = GMapObject as GMapPolygon;
+            if (gmapPolygon != null)
+            {
+                gmapPolygon.PointLatLngList = pointLatLngList;
+            }
             ResetPolygonMarker(pointLatLngList, LineColor, LineThicknessMiter);
 
             e.Handled = true;
