@@ -75,14 +75,14 @@ namespace DllGoogleMapViewerMan.Controls
                                 imgSource.UriSource = new Uri("/DllGoogleMapViewerMan;component/View/Images/Door_Open_Purple.png", UriKind.Relative);
                                 imgSource.EndInit();
 
-                                xImageGrayIconDoor.Source = imgSource;
+                                xImageGrayIconDoor.Source = GMapImageUtil.MakeGrayImage(imgSource) ?? imgSource;
                             }
                             else
                             {
                                 imgSource.UriSource = new Uri("/DllGoogleMapViewerMan;component/View/Images/Door_Close_Purple.png", UriKind.Relative);
                                 imgSource.EndInit();
 
-                                xImageGrayIconDoor.Source = imgSource;
+                                xImageGrayIconDoor.Source = GMapImageUtil.MakeGrayImage(imgSource) ?? imgSource;
                             }
 
                             return xImageGrayIconDoor;
