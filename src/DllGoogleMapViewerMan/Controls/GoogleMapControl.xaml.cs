@@ -100,8 +100,8 @@ namespace DllGoogleMapViewerMan.Controls
 
             googleMapWrapper.Left = 10000;
             googleMapWrapper.Top = 0;
-            googleMapWrapper.Width = Width + borderThickness * 2 + 30;
-            googleMapWrapper.Height = Height + windowTitleBarHeight + borderTopBottom * 2 + 30;
+            googleMapWrapper.Width = e.NewSize.Width + borderThickness * 2 + 30;
+            googleMapWrapper.Height = e.NewSize.Height + windowTitleBarHeight + borderTopBottom * 2 + 30;
         }
 
         private int GetIEVersion()
