@@ -119,6 +119,7 @@ namespace DllGoogleMapViewerMan.Controls
 
         private void ContextMenu_Opened(object sender, RoutedEventArgs e)
         {
+            this.xCanvasMain.ContextMenu.Visibility = Visibility.Visible;
             (this.xCanvasMain.ContextMenu.Items[0] as MenuItem).Visibility = Visibility.Collapsed;
             (this.xCanvasMain.ContextMenu.Items[1] as MenuItem).Visibility = Visibility.Collapsed;
             (this.xCanvasMain.ContextMenu.Items[2] as MenuItem).Visibility = Visibility.Collapsed;
@@ -443,6 +444,11 @@ namespace DllGoogleMapViewerMan.Controls
             {
                 pointLatLngList.Add(routePointControlList[ix].CenterLatLng);
             }
+            GMapFavoriteRoute gmapRoute = GMapObject as GMapFavoriteRoute;
+            if (gmapRoute != null)
+            {
+                gmapRoute.PointLatLngList = pointLatLngList;
+            }
             this.ResetRouteMarker(pointLatLngList, LineColor, LineThicknessMiter, LineOpacity);
 
             e.Handled = true;
@@ -621,7 +627,7 @@ namespace DllGoogleMapViewerMan.Controls
                     pointEnd = new Point(pointStartOrigin.X, pointStartOrigin.Y);
                 }
 
-                double lineThicknessPixel = this.LineThicknessMiter;
+                double lineThicknessPixel = CalcLineThicknessPixel(this.LineThicknessMiter);
 
                 Point pointRectCenter = new Point(
                     objectRect.X + objectRect.Width / (float)2.0,
