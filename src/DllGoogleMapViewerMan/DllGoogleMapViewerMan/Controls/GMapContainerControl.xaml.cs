@@ -862,7 +862,7 @@ namespace DllGoogleMapViewerMan.Controls
 								}
 								else if(unit != null)
 								{
-									if((unit.Capability & CAPABILITY.VIDEO) > 0)
+									if((unit.Capability & CAPABILITY.VIDEO) == 0)
 									{
 											isCamDown = true;
 									}
