@@ -550,7 +550,8 @@ namespace DllGoogleMapViewerMan
 
             if (Ninfo.NodeType == CustomTreeView.NODETYPE.CAMERA || Ninfo.NodeType == CustomTreeView.NODETYPE.PTZCAMERA || Ninfo.NodeType == CustomTreeView.NODETYPE.ALARM || Ninfo.NodeType == CustomTreeView.NODETYPE.SENSOR)
             {
-                UpdateStatusTreeNode(tnode, m_DataCenter.GetChannel(Guid.Parse(strUID)));
+                BaseUnit unitInfo = m_DataCenter.GetChannel(Guid.Parse(strUID));
+                if (unitInfo != null) UpdateStatusTreeNode(tnode, unitInfo);
             }
 
             tree.treeView.Nodes[nIndex].Nodes.Add(tnode);
@@ -625,13 +626,13 @@ namespace DllGoogleMapViewerMan
                 Ninfo.NowRecording = false;
             }
 
-            if (unitInfo.ChannelType == CHANNEL_TYPE.SENSOR && unitInfo.Status == ENTITY_STATUS.ALARM)
+            if (unitInfo.ChannelType == CHANNEL_TYPE.SENSOR && (unitInfo.Status & ENTITY_STATUS.ALARM) == ENTITY_STATUS.ALARM)
             {
                 Ninfo.NowAlarmON = true;
             }
             else
             {
-                if (unitInfo.ChannelType == CHANNEL_TYPE.SENSOR && unitInfo.Status != ENTITY_STATUS.ALARM)
+                if (unitInfo.ChannelType == CHANNEL_TYPE.SENSOR && (unitInfo.Status & ENTITY_STATUS.ALARM) != ENTITY_STATUS.ALARM)
                 {
                     Ninfo.NowAlarmON = false;
                 }
