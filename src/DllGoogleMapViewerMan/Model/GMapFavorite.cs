@@ -112,7 +112,9 @@ namespace DllGoogleMapViewerMan.Model
 
                 GMapObjectType gmapObjecType = EnumUtil.ParseEnum<GMapObjectType>(objectType);
 
-                return new GMapFavoritePoint(id, name, new PointLatLng(centerLat, centerLng), name, 12, "#FF000000", true);
+                GMapFavoritePoint result = new GMapFavoritePoint(id, name, new PointLatLng(centerLat, centerLng), name, 12, "#FF000000", true);
+                result.ParentID = parentID;
+                return result;
             }
             catch
             {
