@@ -163,7 +163,9 @@ namespace DllGoogleMapViewerMan.Model
                     }
                 }
 
-                return new GMapFavoriteObjects(strID, strName, gmapObjectList, "");
+                GMapFavoriteObjects parsedFavoriteObjects = new GMapFavoriteObjects(strID, strName, gmapObjectList, "");
+                parsedFavoriteObjects.ParentID = strParentID;
+                return parsedFavoriteObjects;
             }
             catch
             {
