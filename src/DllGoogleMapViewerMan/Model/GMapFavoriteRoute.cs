@@ -187,7 +187,7 @@ namespace DllGoogleMapViewerMan.Model
                     }
                 }
 
-                return new GMapFavoriteRoute(id, name, lineColor, lmiterThk, pointLatLngList, opacity);
+                return new GMapFavoriteRoute(id, name, lineColor, lmiterThk, pointLatLngList, opacity, parentID);
             }
             catch
             {
