@@ -16,6 +16,7 @@ namespace DllGoogleMapViewerMan.Model
             this.Name = name;
             this.ObjectType = objectType;
             this.ParentID = parentID;
+            this.Description = strDescription;
         }
 
         public GMapObjectType ObjectType
