@@ -17,7 +17,7 @@ namespace DllGoogleMapViewerMan.Model
         #region Public method
         public override GMapObject Clone()
         {
-            return new GMapText(this.ID, this.Name, this.IsVisible, this.IsLocked, this.ParentID, true, 200, 30);
+            return new GMapText(this.ID, this.Name, this.IsVisible, this.IsLocked, this.ParentID, this.IsPinned, this.PinnedWidth, this.PinnedHeight);
         }
         #endregion
     }
