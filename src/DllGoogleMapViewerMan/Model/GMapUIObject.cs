@@ -179,7 +179,12 @@ namespace DllGoogleMapViewerMan.Model
 
         public override GMapObject Clone()
         {
-            return new GMapAlarmIn(this.ID, this.Name, this.ObjectType, this.Description, this.AlarmInSubType);
+            return new GMapAlarmIn(this.ID, this.Name, this.ObjectType, this.Description, this.AlarmInSubType)
+            {
+                ParentID = this.ParentID, IsVisible = this.IsVisible, IsLocked = this.IsLocked, IsPinned = this.IsPinned,
+                PinnedWidth = this.PinnedWidth, PinnedHeight = this.PinnedHeight,
+                ObjectX = this.ObjectX, ObjectY = this.ObjectY, ObjectWidth = this.ObjectWidth, ObjectHeight = this.ObjectHeight
+            };
         }
     }
 
@@ -199,7 +204,12 @@ namespace DllGoogleMapViewerMan.Model
 
         public override GMapObject Clone()
         {
-            return new GMapAlarmOut(this.ID, this.Name, this.ObjectType, this.Description, this.AlarmOutSubType);
+            return new GMapAlarmOut(this.ID, this.Name, this.ObjectType, this.Description, this.AlarmOutSubType)
+            {
+                ParentID = this.ParentID, IsVisible = this.IsVisible, IsLocked = this.IsLocked, IsPinned = this.IsPinned,
+                PinnedWidth = this.PinnedWidth, PinnedHeight = this.PinnedHeight,
+                ObjectX = this.ObjectX, ObjectY = this.ObjectY, ObjectWidth = this.ObjectWidth, ObjectHeight = this.ObjectHeight
+            };
         }
     }
 
@@ -271,6 +281,7 @@ namespace DllGoogleMapViewerMan.Model
             this.PredefinedIconFileNameExtOnly = predefinedIconFileNameExtOnly;
             this.IsUsePredefinedIconFile = isUsePredefinedIconFile;
             this.LinkedBuildingLayerControlID = linkedBuildingLayerControlID;
+            this.RotateAngle = rotateAngle;
             this.IsLocked = true;
         }
 
@@ -527,7 +538,7 @@ namespace DllGoogleMapViewerMan.Model
                     }
                 }
 
-                return new GMapFavoriteRegion(strID, strName, intPointCount, pointLatLngList);
+                return new GMapFavoriteRegion(strID, strName, intPointCount, pointLatLngList) { ParentID = strParentID, ObjectType = objectType };
             }
             catch
             {
