@@ -36,8 +36,10 @@ namespace DllGoogleMapViewerMan.Model.Layers
             : base(id, name, objectType, strDescription, parentID, isVisible, 
                   pinnedWidth: 36, 
                   pinnedHeight: 36, 
-                  objectX: 20,
-                  objectY: 30)
+                  objectX: objectX,
+                  objectY: objectY,
+                  objectWidth: objectWidth,
+                  objectHeight: objectHeight)
         {
             this.LinkedBuildingControlID = linkedBuildingControlID;
             this.RotateAngle = rotateAngle;            
