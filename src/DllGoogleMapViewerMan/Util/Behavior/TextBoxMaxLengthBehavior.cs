@@ -46,6 +46,7 @@ namespace DllGoogleMapViewerMan.Util.Behavior
                 this.Dispatcher.BeginInvoke((Action)delegate
                 {
                     (this.AssociatedObject as TextBox).TextChanged -= TextChanged;
+                    byteArry = System.Text.Encoding.Default.GetBytes(text);
                     while (byteArry.Length > this.MaxLength)
                     {
                         text = text.Remove(text.Length - 1, 1);
@@ -75,6 +76,7 @@ namespace DllGoogleMapViewerMan.Util.Behavior
                 this.Dispatcher.BeginInvoke((Action)delegate
                 {
                     (this.AssociatedObject as PasswordBox).PasswordChanged -= PasswordChanged;
+                    byteArry = System.Text.Encoding.Default.GetBytes(text);
                     while (byteArry.Length > this.MaxLength)
                     {
                         text = text.Remove(text.Length - 1, 1);
