@@ -1,9 +1,10 @@
 namespace DllGoogleMapViewerMan.Util
 {
-    // 남위/서경은 Degrees가 음수
+    // 남위/서경은 Degrees가 음수 (Degrees가 0이면 IsNegative로 표시)
     public class DmsPoint
     {
         public int Degrees { get; set; }
+        public bool IsNegative { get; set; }
         public int Minutes { get; set; }
         public double Seconds { get; set; }
     }
@@ -36,9 +37,11 @@ namespace DllGoogleMapViewerMan.Util
 
             DmsLocation dmsLocation = new DmsLocation();
             dmsLocation.Latitude.Degrees = (googleDMS.m_lat == GoogleMapCommonLib.GoogleDMS.GOOGLE_LAT.SOUTH) ? -googleDMS.m_nlatD : googleDMS.m_nlatD;
+            dmsLocation.Latitude.IsNegative = (googleDMS.m_lat == GoogleMapCommonLib.GoogleDMS.GOOGLE_LAT.SOUTH);
             dmsLocation.Latitude.Minutes = googleDMS.m_nlatM;
             dmsLocation.Latitude.Seconds = googleDMS.m_dlatS;
             dmsLocation.Longitude.Degrees = (googleDMS.m_lon == GoogleMapCommonLib.GoogleDMS.GOOGLE_LON.WEST) ? -googleDMS.m_nlonD : googleDMS.m_nlonD;
+            dmsLocation.Longitude.IsNegative = (googleDMS.m_lon == GoogleMapCommonLib.GoogleDMS.GOOGLE_LON.WEST);
             dmsLocation.Longitude.Minutes = googleDMS.m_nlonM;
             dmsLocation.Longitude.Seconds = googleDMS.m_dlonS;
 
@@ -48,9 +51,9 @@ namespace DllGoogleMapViewerMan.Util
         public static DecimalLocation Convert(DmsLocation dmsLocation)
         {
             GoogleMapCommonLib.GoogleDMS googleDMS = new GoogleMapCommonLib.GoogleDMS(
-                (dmsLocation.Latitude.Degrees < 0) ? GoogleMapCommonLib.GoogleDMS.GOOGLE_LAT.SOUTH : GoogleMapCommonLib.GoogleDMS.GOOGLE_LAT.NORTH,
+                (dmsLocation.Latitude.Degrees < 0 || dmsLocation.Latitude.IsNegative) ? GoogleMapCommonLib.GoogleDMS.GOOGLE_LAT.SOUTH : GoogleMapCommonLib.GoogleDMS.GOOGLE_LAT.NORTH,
                 System.Math.Abs(dmsLocation.Latitude.Degrees), dmsLocation.Latitude.Minutes, dmsLocation.Latitude.Seconds,
-                (dmsLocation.Longitude.Degrees < 0) ? GoogleMapCommonLib.GoogleDMS.GOOGLE_LON.WEST : GoogleMapCommonLib.GoogleDMS.GOOGLE_LON.EAST,
+                (dmsLocation.Longitude.Degrees < 0 || dmsLocation.Longitude.IsNegative) ? GoogleMapCommonLib.GoogleDMS.GOOGLE_LON.WEST : GoogleMapCommonLib.GoogleDMS.GOOGLE_LON.EAST,
                 System.Math.Abs(dmsLocation.Longitude.Degrees), dmsLocation.Longitude.Minutes, dmsLocation.Longitude.Seconds);
 
             double dLat;
