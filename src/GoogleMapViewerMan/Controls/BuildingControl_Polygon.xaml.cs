@@ -123,17 +123,17 @@ namespace DllGoogleMapViewerMan.Controls
         private void polygon_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             e.Handled = true;
-            this.Select();
 
             if (e.ClickCount > 1)
             {
+                this.Select();
                 if (eBuildingControlDoubleClicked != null)
                 { eBuildingControlDoubleClicked(this, e); }
                 return;
             }
 
             if (this.IsLocked)
-            { return; }
+            { this.Select(); return; }
             this.StartMove(e, polygon);
         }
 
