@@ -99,7 +99,7 @@ namespace DllGoogleMapViewerMan.Controls
                         }
                         bitmapImage.EndInit();
 
-                        xImageGrayIconIntercom.Source = bitmapImage;
+                        xImageGrayIconIntercom.Source = GMapImageUtil.MakeGrayImage(bitmapImage) ?? bitmapImage;
 
                         return xImageGrayIconIntercom;
                     default:
