@@ -27,7 +27,7 @@ namespace DllGoogleMapViewerMan.Common
 
         public GMapObjectControl CreateGMapObject(GMapObject gmapObject, System.Windows.Point centerPoint, GMapObjectType gmapObjectType)
         {
-            return CreateGMapObject(gmapObject, new System.Windows.Rect(centerPoint, new System.Windows.Size( 200,  200)), gmapObjectType );
+            return CreateGMapObject(gmapObject, new System.Windows.Rect(new System.Windows.Point(centerPoint.X - 100, centerPoint.Y - 100), new System.Windows.Size( 200,  200)), gmapObjectType );
         }
 
         public GMapObjectControl CreateGMapObject(GMapObject gmapObject, System.Windows.Rect rect, GMapObjectType gmapObjectType)
