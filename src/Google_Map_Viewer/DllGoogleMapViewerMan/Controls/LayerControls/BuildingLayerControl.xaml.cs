@@ -423,7 +423,7 @@ namespace DllGoogleMapViewerMan.Controls.LayerControls
             SelectOnlyMe();
             StartMove(e, xCanvasMain);
 
-            m_bxCamvasMain_MouseDown = true;
+            m_bxCamvasMain_MouseDown = isMouseDown;
         }
 
         private bool m_bxCamvasMain_MouseDown = false;
