@@ -522,8 +522,8 @@ namespace DllGoogleMapViewerMan
             if (!m_bFavoriteEntrance)
                 return;
 
-            var nodetype = ((CustomTreeView.NodeInfo)CustomFavoriteTreeView.treeView.m_SelectedNode.Tag).UID;
-            var strPid = ((CustomTreeView.NodeInfo)CustomFavoriteTreeView.treeView.m_SelectedNode.Tag).NodePID;
+            var nodetype = ((CustomTreeView.NodeInfo)e.Node.Tag).UID;
+            var strPid = ((CustomTreeView.NodeInfo)e.Node.Tag).NodePID;
             var selectnodename = e.Node.Name;
 
             if (nodetype == "_PARENT_")
@@ -536,11 +536,11 @@ namespace DllGoogleMapViewerMan
                     var nodepid = ((CustomTreeView.NodeInfo)nextnode.Tag).NodePID;
                     if (nextnode.Checked == true)
                     {
-                        googleMapViewerWPF1.ShowFavorite(location);
+                        googleMapViewerWPF1.ShowFavorite(GetInnerXML(location));
                     }
                     else
                     {
-                        googleMapViewerWPF1.HideFavorite(location);
+                        googleMapViewerWPF1.HideFavorite(GetInnerXML(location));
                     }
 
                     nextnode = nextnode.NextNode;
@@ -571,10 +571,8 @@ namespace DllGoogleMapViewerMan
             if (!m_bEntrance)
                 return;
 
-            if (this.CustomGISObjectTreeView.treeView.m_SelectedNode == null)
-                return;
-            var citytype = ((CustomTreeView.NodeInfo)CustomGISObjectTreeView.treeView.m_SelectedNode.Tag).UID;
-            var cityid = ((CustomTreeView.NodeInfo)CustomGISObjectTreeView.treeView.m_SelectedNode.Tag).NodePID;
+            var citytype = ((CustomTreeView.NodeInfo)e.Node.Tag).UID;
+            var cityid = ((CustomTreeView.NodeInfo)e.Node.Tag).NodePID;
             var selectnodename = e.Node.Name;
 
             if (selectnodename == "_LAYER_")
@@ -587,7 +585,7 @@ namespace DllGoogleMapViewerMan
                     selecttext = ((CustomTreeView.NodeInfo)nextnode.Tag).UID;
                     if (nextnode.Checked == true)
                     {
-                        googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, true);
+                        googleMapViewerWPF1.ChangeGMapObjectVisible(selecttext, true);
                     }
                     nextnode = nextnode.NextNode;
                 }
