@@ -84,6 +84,8 @@ namespace DllGoogleMapViewerMan
 
                 string strTemp = string.Format("{0:f1}", (dbTemp - m) * 60);
                 double s = Math.Round(double.Parse(strTemp));
+                if (s >= 60) { s -= 60; m += 1; }
+                if (m >= 60) { m -= 60; d += 1; }
 
                 GoogleDMS.GOOGLE_LON lon = GoogleDMS.GOOGLE_LON.UNKNOWN;
                 if (dLon < 0)
@@ -103,6 +105,8 @@ namespace DllGoogleMapViewerMan
 
                 strTemp = string.Format("{0:f1}", (dbTemp - m2) * 60);
                 double s2 = Math.Round(double.Parse(strTemp));
+                if (s2 >= 60) { s2 -= 60; m2 += 1; }
+                if (m2 >= 60) { m2 -= 60; d2 += 1; }
 
                 result = new GoogleDMS(lat, (int)d, (int)m, s, lon, (int)d2, (int)m2, s2);
                 return true;
