@@ -140,26 +140,41 @@ namespace DllGoogleMapViewerMan
         {
             DmsLocation g = new DmsLocation();
 
-            g.Latitude.Degrees = int.Parse(m_txtBoxDMSLat1.Text);
-            g.Latitude.Minutes = int.Parse(m_txtBoxDMSLat2.Text);
-            g.Latitude.Seconds = double.Parse(m_txtBoxDMSLat3.Text);
-            g.Longitude.Degrees = int.Parse(m_txtBoxDMSLong1.Text);
-            g.Longitude.Minutes = int.Parse(m_txtBoxDMSLong2.Text);
-            g.Longitude.Seconds = double.Parse(m_txtBoxDMSLong3.Text);
-
-            if (m_ComboBoxLat.SelectedIndex != 0)
-            {
-                g.Latitude.Degrees = g.Latitude.Degrees * -1;
-            }
-            if (m_comboBoxLong.SelectedIndex != 0)
-            {
-                g.Longitude.Degrees = g.Longitude.Degrees * -1;
-            }
+            g.Latitude.Degrees = ParseIntOrZero(m_txtBoxDMSLat1.Text);
+            g.Latitude.Minutes = ParseIntOrZero(m_txtBoxDMSLat2.Text);
+            g.Latitude.Seconds = ParseDoubleOrZero(m_txtBoxDMSLat3.Text);
+            g.Longitude.Degrees = ParseIntOrZero(m_txtBoxDMSLong1.Text);
+            g.Longitude.Minutes = ParseIntOrZero(m_txtBoxDMSLong2.Text);
+            g.Longitude.Seconds = ParseDoubleOrZero(m_txtBoxDMSLong3.Text);
 
             DecimalLocation d = new DecimalLocation();
             d = GMapDMSDDDConverter.Convert(g);
+
+            if (m_ComboBoxLat.SelectedIndex != 0)
+            {
+                d.Latitude = -d.Latitude;
+            }
+            if (m_comboBoxLong.SelectedIndex != 0)
+            {
+                d.Longitude = -d.Longitude;
+            }
+
             m_txtBoxDDDLat.Text = d.Latitude.ToString();
             m_txtBoxDDDLong.Text = d.Longitude.ToString();
+        }
+
+        private static int ParseIntOrZero(string s)
+        {
+            int v;
+            int.TryParse(s, out v);
+            return v;
+        }
+
+        private static double ParseDoubleOrZero(string s)
+        {
+            double v;
+            double.TryParse(s, out v);
+            return v;
         }
 
         private void SetDMS(DmsLocation item)
@@ -171,7 +186,7 @@ namespace DllGoogleMapViewerMan
             m_txtBoxDMSLong2.Text = item.Longitude.Minutes.ToString();
             m_txtBoxDMSLong3.Text = item.Longitude.Seconds.ToString();
 
-            if (item.Latitude.Degrees < 0)
+            if (item.Latitude.IsNegative)
             {
                 m_ComboBoxLat.SelectedIndex = 1;
             }
@@ -179,7 +194,7 @@ namespace DllGoogleMapViewerMan
             {
                 m_ComboBoxLat.SelectedIndex = 0;
             }
-            if (item.Longitude.Degrees < 0)
+            if (item.Longitude.IsNegative)
             {
                 m_comboBoxLong.SelectedIndex = 1;
             }
