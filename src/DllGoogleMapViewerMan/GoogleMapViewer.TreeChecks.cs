@@ -522,11 +522,11 @@ namespace DllGoogleMapViewerMan
             if (!m_bFavoriteEntrance)
                 return;
 
-            var nodetype = ((CustomTreeView.NodeInfo)e.Node.Tag).UID;
+            var nodeUID = ((CustomTreeView.NodeInfo)e.Node.Tag).UID;
             var strPid = ((CustomTreeView.NodeInfo)e.Node.Tag).NodePID;
             var selectnodename = e.Node.Name;
 
-            if (nodetype == "_PARENT_")
+            if (nodeUID == "_PARENT_")
             {
                 var nextnode = e.Node.FirstNode;
 
@@ -571,8 +571,8 @@ namespace DllGoogleMapViewerMan
             if (!m_bEntrance)
                 return;
 
-            var citytype = ((CustomTreeView.NodeInfo)e.Node.Tag).UID;
-            var cityid = ((CustomTreeView.NodeInfo)e.Node.Tag).NodePID;
+            var objectID = ((CustomTreeView.NodeInfo)e.Node.Tag).UID;
+            var parentID = ((CustomTreeView.NodeInfo)e.Node.Tag).NodePID;
             var selectnodename = e.Node.Name;
 
             if (selectnodename == "_LAYER_")
@@ -589,17 +589,17 @@ namespace DllGoogleMapViewerMan
                     }
                     nextnode = nextnode.NextNode;
                 }
-                googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, e.Node.Checked);
+                googleMapViewerWPF1.ChangeGMapObjectVisible(objectID, e.Node.Checked);
             }
             else if (selectnodename == "_DEVICE_")
             {
                 if (e.Node.Checked)
                 {
-                    googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, true);
+                    googleMapViewerWPF1.ChangeGMapObjectVisible(objectID, true);
                 }
                 else
                 {
-                    googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, false);
+                    googleMapViewerWPF1.ChangeGMapObjectVisible(objectID, false);
                 }
 
             }
@@ -607,18 +607,18 @@ namespace DllGoogleMapViewerMan
             {
                 if (e.Node.Checked)
                 {
-                    if (citytype != "")
+                    if (objectID != "")
                     {
-                        googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, true);
+                        googleMapViewerWPF1.ChangeGMapObjectVisible(objectID, true);
                         m_bEntrance = false;
                         ManagerFloor(false, null);
-                        googleMapViewerWPF1.MoveTo(citytype);
+                        googleMapViewerWPF1.MoveTo(objectID);
                         m_bEntrance = true;
                     }
                 }
                 else
                 {
-                    googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, false);
+                    googleMapViewerWPF1.ChangeGMapObjectVisible(objectID, false);
                 }
             }
             else if (selectnodename == "_FLOOR_")
@@ -627,7 +627,7 @@ namespace DllGoogleMapViewerMan
                 {
                     m_bEntrance = false;
                     ManagerFloor(false, null);
-                    googleMapViewerWPF1.MoveTo(citytype);
+                    googleMapViewerWPF1.MoveTo(objectID);
                     m_bEntrance = true;
                     TreeNode prenode = e.Node.PrevNode;
                     while (prenode != null)
@@ -645,8 +645,8 @@ namespace DllGoogleMapViewerMan
                             child = child.NextNode;
                         }
 
-                        var citytype2 = ((CustomTreeView.NodeInfo)prenode.Tag).UID;
-                        googleMapViewerWPF1.ChangeGMapObjectVisible(citytype2, false);
+                        var previousObjectID = ((CustomTreeView.NodeInfo)prenode.Tag).UID;
+                        googleMapViewerWPF1.ChangeGMapObjectVisible(previousObjectID, false);
                         prenode = prenode.PrevNode;
                     }
 
@@ -666,15 +666,15 @@ namespace DllGoogleMapViewerMan
                             child = child.NextNode;
                         }
 
-                        var citytype2 = ((CustomTreeView.NodeInfo)prenode.Tag).UID;
-                        googleMapViewerWPF1.ChangeGMapObjectVisible(citytype2, false);
+                        var previousObjectID = ((CustomTreeView.NodeInfo)prenode.Tag).UID;
+                        googleMapViewerWPF1.ChangeGMapObjectVisible(previousObjectID, false);
                         prenode = prenode.NextNode;
                     }
 
                 }
                 else
                 {
-                    googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, false);
+                    googleMapViewerWPF1.ChangeGMapObjectVisible(objectID, false);
                     if (e.Node.Nodes.Count != 0)
                     {
                         TreeNode child = e.Node.Nodes[0];
@@ -693,8 +693,8 @@ namespace DllGoogleMapViewerMan
                 {
                     m_bEntrance = false;
                     ManagerFloor(false, null);
-                    googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, true);
-                    googleMapViewerWPF1.MoveTo(citytype);
+                    googleMapViewerWPF1.ChangeGMapObjectVisible(objectID, true);
+                    googleMapViewerWPF1.MoveTo(objectID);
                     TreeNode node = e.Node.PrevNode;
 
                     while (node != null)
@@ -717,7 +717,7 @@ namespace DllGoogleMapViewerMan
                 {
                     m_bEntrance = false;
                     e.Node.Parent.Checked = true;
-                    googleMapViewerWPF1.ChangeGMapObjectVisible(citytype, false);
+                    googleMapViewerWPF1.ChangeGMapObjectVisible(objectID, false);
                     m_bEntrance = true;
                 }
             }

@@ -1278,7 +1278,7 @@ namespace DllGoogleMapViewerMan.Common
             // 외부 클래스의 인스턴스를 생성한 후 해당 인스턴스를 반환한다.
             internal static readonly GMapMessenger instance = new GMapMessenger();
         }
-        private class Nested1
+        private class NestedEventViewer
         {
             // 외부 클래스의 인스턴스를 생성한 후 해당 인스턴스를 반환한다.
             internal static readonly GMapMessenger instance = new GMapMessenger();
@@ -1296,7 +1296,7 @@ namespace DllGoogleMapViewerMan.Common
                 }
                 else
                 {
-                    return Nested1.instance;
+                    return NestedEventViewer.instance;
                 }
             }
         }
