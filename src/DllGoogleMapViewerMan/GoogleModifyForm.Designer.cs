@@ -129,10 +129,9 @@ namespace DllGoogleMapViewerMan
             m_txtBoxDDDLat.Text = dLat.ToString();
             m_txtBoxDDDLong.Text = dLng.ToString();
             DecimalLocation g = new DecimalLocation();
-            DmsLocation d = new DmsLocation();
             g.Latitude = (decimal)dLat;
             g.Longitude = (decimal)dLng;
-            d = GMapDMSDDDConverter.Convert(g);
+            DmsLocation d = GMapDMSDDDConverter.Convert(g);
             SetDMS(d);
         }
 
@@ -147,8 +146,7 @@ namespace DllGoogleMapViewerMan
             g.Longitude.Minutes = ParseIntOrZero(m_txtBoxDMSLong2.Text);
             g.Longitude.Seconds = ParseDoubleOrZero(m_txtBoxDMSLong3.Text);
 
-            DecimalLocation d = new DecimalLocation();
-            d = GMapDMSDDDConverter.Convert(g);
+            DecimalLocation d = GMapDMSDDDConverter.Convert(g);
 
             if (m_ComboBoxLat.SelectedIndex != 0)
             {
