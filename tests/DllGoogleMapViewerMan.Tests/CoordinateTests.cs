@@ -41,7 +41,7 @@ namespace DllGoogleMapViewerMan.Tests
         }
 
         // Within a degree south or west of the equator the whole degrees are 0, so the hemisphere can't ride on
-        // their sign; seconds that round to 60 carry into the minutes and the degrees.
+        // their sign; seconds that round to 60 carry into the minutes and the degrees; an empty field counts as 0.
         [Fact]
         public void PositionNearTheEquatorKeepsItsHemisphereAndCarriesRoundedSeconds()
         {
@@ -60,6 +60,8 @@ namespace DllGoogleMapViewerMan.Tests
                     });
                     Assert.Equal(1, Ui.Field<ComboBox>(form, "m_ComboBoxLat").SelectedIndex);   // south
                     Assert.Equal(1, Ui.Field<ComboBox>(form, "m_comboBoxLong").SelectedIndex);  // west
+
+                    Ui.Field<Control>(form, "m_txtBoxDMSLat3").Text = "";                      // left empty: no seconds
                     Ui.Click(Ui.Field<Control>(form, "m_btnOK"));
                 });
 
