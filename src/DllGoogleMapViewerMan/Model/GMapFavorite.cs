@@ -112,9 +112,7 @@ namespace DllGoogleMapViewerMan.Model
 
                 GMapObjectType gmapObjecType = EnumUtil.ParseEnum<GMapObjectType>(objectType);
 
-                GMapFavoritePoint result = new GMapFavoritePoint(id, name, new PointLatLng(centerLat, centerLng), name, 12, "#FF000000", true);
-                result.ParentID = parentID;
-                return result;
+                return new GMapFavoritePoint(id, name, new PointLatLng(centerLat, centerLng), name, 12, "#FF000000", true) { ParentID = parentID };
             }
             catch
             {

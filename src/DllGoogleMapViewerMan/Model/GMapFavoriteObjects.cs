@@ -163,9 +163,7 @@ namespace DllGoogleMapViewerMan.Model
                     }
                 }
 
-                GMapFavoriteObjects parsedFavoriteObjects = new GMapFavoriteObjects(strID, strName, gmapObjectList, "");
-                parsedFavoriteObjects.ParentID = strParentID;
-                return parsedFavoriteObjects;
+                return new GMapFavoriteObjects(strID, strName, gmapObjectList, "") { ParentID = strParentID };
             }
             catch
             {
